@@ -621,6 +621,7 @@ public class MovementWithAnimation : Base {
 											nextClip = walkSounds[UnityEngine.Random.Range(0, walkSounds.Length)];
 											audioSource1.volume = 0.25f;
 											audioSource1.clip = nextClip;
+											audioSource1.Play();
 										}
 									}
 									else  {
