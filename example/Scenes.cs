@@ -1,9 +1,33 @@
 // The host's part, as Unity's scenes would hold it: objects built in code with their inspector
 // fields set. The example and the tests build their scenes from here.
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
 {
+	/// <summary>
+	/// Fills a script's unset art and sound fields as the scene's inspector would: each texture a
+	/// blank one named after its field (ten for an array), each sound source a new AudioSource on the
+	/// object with a blank clip, each clip list two blank clips.
+	/// </summary>
+	public static T Art<T>(T script) where T : MonoBehaviour
+	{
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (f.GetValue(script) != null) continue;
+			if (f.FieldType == typeof(Texture)) f.SetValue(script, Tex(f.Name));
+			else if (f.FieldType == typeof(Texture[])) f.SetValue(script, Texs(f.Name, 10));
+			else if (f.FieldType == typeof(AudioSource))
+			{
+				AudioSource source = script.gameObject.AddComponent<AudioSource>();
+				source.clip = new AudioClip { name = f.Name };
+				f.SetValue(script, source);
+			}
+			else if (f.FieldType == typeof(AudioClip[])) f.SetValue(script, Clips(f.Name));
+		}
+		return script;
+	}
+
 	/// <summary>A blank texture standing for the art, named so that a host can tell what was drawn.</summary>
 	public static Texture Tex(string name) { return new Texture { name = name }; }
 
@@ -108,26 +132,14 @@ public static class Scenes
 		cc.radius = 0.4f;
 		cc.height = 2f;
 		p.AddComponent<Animation>();
-		AudioSource main = p.AddComponent<AudioSource>();
-		AudioSource[] sources = { p.AddComponent<AudioSource>(), p.AddComponent<AudioSource>(), p.AddComponent<AudioSource>() };
+		p.AddComponent<AudioSource>();
 		GameObject character = Child(p, "Character");
 		character.AddComponent<SkinnedMeshRenderer>().materials = new Material[] { new Material(), new Material() };
 		GameObject scarf = Child(p, "Scarf");
 		scarf.AddComponent<SkinnedMeshRenderer>();
 		GameObject teleportBall = (GameObject)Resources.Load("TeleportBall2");
 
-		MovementWithAnimation move = p.AddComponent<MovementWithAnimation>();
-		move.audioSource1 = sources[0];
-		move.audioSource2 = sources[1];
-		move.audioSource3 = sources[2];
-		move.walkSounds = Clips("walk");
-		move.runSounds = Clips("run");
-		move.jumpSounds = Clips("jump");
-		move.landSounds = Clips("land");
-		move.slideSounds = Clips("slide");
-		move.pushOrPullSounds = Clips("push");
-		move.idleSounds = Clips("idle");
-		move.respawnSounds = Clips("respawn");
+		MovementWithAnimation move = Art(p.AddComponent<MovementWithAnimation>());
 		move.footStepParticle = Effect("FootStep");
 		move.slideSpeedMax = 8f;
 
@@ -141,8 +153,7 @@ public static class Scenes
 		spawn.respawnDelay = 1f;
 		spawn.exploding = (GameObject)Resources.Load("Exploding Resized");
 		spawn.compressing = Effect("Compressing");
-		spawn.audioSource = main;
-		spawn.teleportSounds = Clips("teleport");
+		Art(spawn);
 
 		Respawn respawn = p.AddComponent<Respawn>();
 		respawn.TeleportBall = teleportBall;
@@ -150,9 +161,7 @@ public static class Scenes
 		respawn.Scarf = scarf;
 		respawn.HoverTime = 0.5f;
 
-		PickupHandler pickups = p.AddComponent<PickupHandler>();
-		pickups.collectSounds = Clips("collect");
-		pickups.audioSource = main;
+		Art(p.AddComponent<PickupHandler>());
 		return p;
 	}
 
@@ -164,22 +173,7 @@ public static class Scenes
 		gc.LevelNumber = levelNumber;
 		gc.NextLevelName = nextLevel;
 		gc.LevelEnd = levelEnd;
-		gc.upImages = Texs("up", 8);
-		gc.overImages = Texs("over", 8);
-		Texture[] digits = Texs("digit", 10);
-		gc.zero = digits[0]; gc.one = digits[1]; gc.two = digits[2]; gc.three = digits[3]; gc.four = digits[4];
-		gc.five = digits[5]; gc.six = digits[6]; gc.seven = digits[7]; gc.eight = digits[8]; gc.nine = digits[9];
-		gc.slash = Tex("slash");
-		gc.Gold = Tex("gold");
-		gc.Silver = Tex("silver");
-		gc.Bronze = Tex("bronze");
-		gc.Hud = Tex("hud");
-		gc.Complete = Tex("complete");
-		gc.LevelEndTex = Tex("level end");
-		gc.shardImage = Tex("shard");
-		gc.hoverSound = go.AddComponent<AudioSource>();
-		gc.hoverSound2 = go.AddComponent<AudioSource>();
-		gc.selectSound = go.AddComponent<AudioSource>();
+		Art(gc);
 		return gc;
 	}
 
@@ -230,21 +224,22 @@ public static class Scenes
 		Animated("Cart");
 		Animated("Hand");
 		new GameObject("MainMenuMusic").AddComponent<AudioSource>();
+		return TitleMenu(levelSelect, options);
+	}
+
+	/// <summary>The title menu itself, as its prefab holds it.</summary>
+	public static TitleScreen TitleMenu(GameObject levelSelect, GameObject options)
+	{
 		GameObject go = new GameObject("Title");
 		TitleScreen title = go.AddComponent<TitleScreen>();
 		title.loadLevel = new string[] { "New Game", "Level Select", "Options", "Quit" };
-		title.upImages = Texs("up", 4);
-		title.overImages = Texs("over", 4);
-		title.block = Tex("block");
 		title.holdTime = 0.5f;
 		title.fadeTime = 1f;
 		title.popOutSize = 40f;
 		title.popOutSpeed = 200f;
 		title.levelSelect = levelSelect;
 		title.options = options;
-		title.hoverSound = go.AddComponent<AudioSource>();
-		title.hoverSound2 = go.AddComponent<AudioSource>();
-		title.selectSound = go.AddComponent<AudioSource>();
+		Art(title);
 		return title;
 	}
 }

@@ -197,6 +197,7 @@ namespace UnityEngine
 			GameObject source = part != null ? part.gameObject : (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = Copy(source, map);
+			copy.name = source.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> kv in map)
 				if (kv.Key is Component) CopyFields(kv.Key, kv.Value, map);
 			Transform root = copy.transform;
