@@ -38,9 +38,8 @@ for (int i = 0; i < 10; i++)
 pickupHandler = player.GetComponent<PickupHandler>();
 }
 void Update () {
-// A level-start node activates itself every frame. Only the first call changes state, but pickups
-// are consolidated each time.
-if (LevelBeginning)
+// A level-start node activates itself once.
+if (LevelBeginning && !thisActive)
 	{
 	Activate();
 	}

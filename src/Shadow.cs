@@ -97,9 +97,8 @@ public class Shadow : Base {
 			if(lastLocation != newLocation)
 			{
 				
-				// This points from the new position back to the old one, so upward movement gives
-				// a negative dotUp and the up and down states are swapped.
-				Vector3 target = lastLocation - newLocation;
+				// This points along the shadow's travel, so upward movement gives a positive dotUp.
+				Vector3 target = newLocation - lastLocation;
 				target.Normalize();
 				
 				// Dot product will give us a 1 if the second vector is in front, -1 if it is behind, between 1 and -1 for side.

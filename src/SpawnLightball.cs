@@ -791,8 +791,8 @@ public class SpawnLightball : Base {
 							}
 						}
 					}
-					// This branch runs each frame of the flight, so the colour is held at 10 and a
-					// random clip is restarted every frame until arrival.
+					// This branch runs each frame of the flight, so the colour is held at 10 until
+					// arrival.
 					if (teleportingNow){
 						if (smr != null){
 							color = smr.materials[0].color;
@@ -815,9 +815,6 @@ public class SpawnLightball : Base {
 						if (instantiatedLight != null){
 							instantiatedLight.GetComponent<Lightball>().changeSize("shrink");
 						}
-						nextClip = teleportSounds[Random.Range(0, teleportSounds.Length)];
-                		audioSource.clip = nextClip;
-                		audioSource.Play();
 						GetComponent<MovementWithAnimation>().SetGravity(false);
 						
 						
