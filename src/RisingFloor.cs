@@ -16,10 +16,10 @@ private bool reset;
 private Vector3 startingPos;
 	void Start () {
 		RisingSpeedBase = RisingSpeed;
-		// The slow speed subtracts the "fast" percentage and the fast speed adds the "slow"
+		// The slow speed subtracts the slow percentage and the fast speed adds the fast
 		// percentage. With RisingSpeed 0.1 and both at 0.5, slow is 0.05 and fast is 0.15.
-		RisingSpeedSlow = RisingSpeed - (RisingSpeed * RisingSpeedFastPercentage);
-		RisingSpeedFast = RisingSpeed + (RisingSpeed * RisingSpeedSlowPercentage);
+		RisingSpeedSlow = RisingSpeed - (RisingSpeed * RisingSpeedSlowPercentage);
+		RisingSpeedFast = RisingSpeed + (RisingSpeed * RisingSpeedFastPercentage);
 		currentSpeed = RisingSpeedBase;
 		startingPos = _transform.position;
 	}
