@@ -479,7 +479,7 @@ public class Bucket : Base
 						{
 							// DownThenUp disables the collider for the whole climb.
 							collider.enabled = false;
-							Vector3 vector4 = _transform.position - new Vector3(_transform.position.x, ((Component)MaxHeight).transform.position.y + 1f, _transform.position.z);
+							Vector3 vector4 = _transform.position - new Vector3(_transform.position.x, ((Component)MaxHeight).transform.position.y - 1f, _transform.position.z);
 							if(_transform.position.y < ((Component)MaxHeight).transform.position.y - 1f)
 							{
 								if(vector4.magnitude > 2f)
@@ -503,7 +503,7 @@ public class Bucket : Base
 						}
 						else if(!GoingUp)
 						{
-							Vector3 vector5 = _transform.position - new Vector3(_transform.position.x, ((Component)MinHeight).transform.position.y - 1f, _transform.position.z);
+							Vector3 vector5 = _transform.position - new Vector3(_transform.position.x, ((Component)MinHeight).transform.position.y + 1f, _transform.position.z);
 							if(_transform.position.y > ((Component)MinHeight).transform.position.y + 1f)
 							{
 								if(vector5.magnitude > 2f)

@@ -322,7 +322,7 @@ public class Minecart : Base {
 	public void changeSize(string dir){ // i wrote a function to do this, so when calling changeSize(dir); dir can be "grow" or "shrink"
 		if(dir == "grow"){
 			Vector3 goalSize = new Vector3(1,1,1);
-			if(smr.transform.localScale != goalSize){
+			if(transform.localScale != goalSize){
 				Vector3 scale = transform.localScale;
 				if(scale.x < goalSize.x){
 					scale.x += Time.deltaTime * 5;

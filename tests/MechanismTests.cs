@@ -3,25 +3,6 @@ using Xunit;
 
 public class MechanismTests : GameTest
 {
-	static GameObject Player, Level;
-	static Game_Controller Controller;
-
-	/// <summary>A floor, the level's controller and the player at x = 0.</summary>
-	static GameObject Stage()
-	{
-		Scenes.Camera(new Vector3(0, 2, -10));
-		Scenes.Block("Floor", new Vector3(-20, -1, -2), new Vector3(40, 0, 2));
-		Controller = Scenes.Controller(1, "Level_2", new GameObject("End").transform);
-		return Player = Scenes.Player(Vector3.zero);
-	}
-
-	static void Walk(float axis, System.Func<bool> until)
-	{
-		Input.SetAxis("Horizontal", axis);
-		Assert.True(RunUntil(until));
-		Input.SetAxis("Horizontal", 0f);
-	}
-
 	static GameObject Door(string name, Vector3 at, GameObject model = null)
 	{
 		GameObject door = Scenes.Block(name, at, at + Vector3.one);

@@ -3,15 +3,12 @@ using Xunit;
 
 public class OrbTests : GameTest
 {
-	/// <summary>A floor, the level's controller and the player at x = 0, settled on the floor.</summary>
-	static GameObject Stage()
+	/// <summary>The stage, with the player settled on the floor.</summary>
+	static GameObject Settled()
 	{
-		Scenes.Camera(new Vector3(0, 2, -10));
-		Scenes.Block("Floor", new Vector3(-20, -1, -2), new Vector3(30, 0, 2));
-		Scenes.Controller(1, "Level_2", new GameObject("End").transform);
-		GameObject player = Scenes.Player(Vector3.zero);
+		Stage();
 		Engine.Run(1.5f);
-		return player;
+		return Player;
 	}
 
 	static void Walk(float axis, float seconds)
@@ -27,7 +24,7 @@ public class OrbTests : GameTest
 	[Fact]
 	public void ECastsTheOrbAndTeleportsThePlayerToTheShadowThenCoolsDown()
 	{
-		GameObject player = Stage();
+		GameObject player = Settled();
 		Press(KeyCode.E);
 		GameObject orb = Tagged("Lightball");
 		Assert.Equal(new Vector3(0, 1, 0), orb.transform.position);
@@ -53,7 +50,7 @@ public class OrbTests : GameTest
 	[Fact]
 	public void AFullFire1PullCastsAndItsReleaseTeleports()
 	{
-		GameObject player = Stage();
+		GameObject player = Settled();
 		Input.SetAxis("Fire1", -1f);
 		Engine.Frame();
 		Assert.NotNull(Tagged("Lightball"));
@@ -68,7 +65,7 @@ public class OrbTests : GameTest
 	public void AShadowAgainstAWallIsBlockedAndNoTeleportStarts()
 	{
 		Scenes.Block("Ceiling", new Vector3(0.8f, 1.5f, -2), new Vector3(5, 3, 2));
-		GameObject player = Stage();
+		GameObject player = Settled();
 		Press(KeyCode.E);
 		Walk(-1f, 0.4f);
 		GameObject shadow = Tagged("Shadow");
@@ -83,7 +80,7 @@ public class OrbTests : GameTest
 	[Fact]
 	public void AnUnusedOrbExpiresAfterItsLifetimeButNotWhilePaused()
 	{
-		GameObject player = Stage();
+		GameObject player = Settled();
 		Press(KeyCode.E);
 		Press(KeyCode.Escape);
 		Engine.Run(6f);
@@ -132,7 +129,7 @@ public class OrbTests : GameTest
 	[Fact]
 	public void RunesTurnTheOrbOnAndOffAndFireTheirLinkedObjects()
 	{
-		GameObject player = Stage();
+		GameObject player = Settled();
 		SpawnLightball spawn = player.GetComponent<SpawnLightball>();
 		spawn.enabled = false;
 		GameObject door = Door(new Vector3(20, 0, 0)), door2 = Door(new Vector3(22, 0, 0));
@@ -160,7 +157,7 @@ public class OrbTests : GameTest
 	[Fact]
 	public void ANodeTouchedBecomesTheSpawnPointAndRespawnFliesThePlayerBack()
 	{
-		GameObject player = Stage();
+		GameObject player = Settled();
 		Respawn_Node node = Scenes.RespawnNode(new Vector3(3, 1, 0));
 		Engine.Frame();
 		Input.SetAxis("Horizontal", 1f);
@@ -188,7 +185,7 @@ public class OrbTests : GameTest
 	[Fact]
 	public void TouchingAShardCollectsItAndATeleportEndingNearOnePullsItIn()
 	{
-		GameObject player = Stage();
+		GameObject player = Settled();
 		PickupHandler shards = player.GetComponent<PickupHandler>();
 		Shard(new Vector3(-1.5f, 1, 0));
 		Shard(new Vector3(3, 3.5f, 0));
@@ -205,7 +202,7 @@ public class OrbTests : GameTest
 	[Fact]
 	public void OnADeathOnlyTheShardsSinceTheLastNodeComeBack()
 	{
-		GameObject player = Stage();
+		GameObject player = Settled();
 		PickupHandler shards = player.GetComponent<PickupHandler>();
 		Scenes.RespawnNode(new Vector3(-3, 1, 0)).LevelBeginning = true;
 		Shard(new Vector3(1.5f, 1, 0));
