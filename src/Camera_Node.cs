@@ -312,7 +312,7 @@ public class Camera_Node : Base {
 									}
 									else if (lightBall.transform.position.x > checkPoint)
 									{
-										camPos = new Vector3(checkPoint,  cameraPosMidpoint, distAway);
+										camPos = new Vector3(lightBall.transform.position.x,  cameraPosMidpoint, distAway);
 									}
 								}
 							}
