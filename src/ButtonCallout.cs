@@ -5,10 +5,9 @@ using UnityEngine;
 /// </summary>
 public class ButtonCallout : MonoBehaviour {
 public Transform target;
-public float height = 2f;
 	void Update () 
 	{
 		if (target != null)
-			transform.position = target.position + Vector3.up * height;
+			transform.position = target.position + Vector3.up * 2;
 	}
 }

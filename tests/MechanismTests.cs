@@ -47,6 +47,7 @@ public class MechanismTests : GameTest
 		Engine.Run(0.5f);
 		GameObject prompt = GameObject.Find("B Callout2(Clone)");
 		Assert.True(prompt.GetComponent<GUITexture>().color.a > 0.5f);
+		Assert.Equal(timed.transform.position + Vector3.up * 2, prompt.transform.position);
 		Assert.True(timed.part1.renderer.material.color.g < 0.7f);
 		Input.SetButton("Push", true);
 		Engine.Frame();

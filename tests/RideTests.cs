@@ -89,11 +89,12 @@ public class RideTests : GameTest
 		Push();
 		GameObject orb = GameObject.FindWithTag("Lightball");
 		Quaternion pulley = bucket.MaxHeight.rotation;
+		Engine.Frame();
+		Assert.True(bucket.audioSource1.isPlaying && bucket.audioSource2.isPlaying);
 		Assert.True(RunUntil(() => Player.GetComponent<SpawnLightball>().endScriptedOnThis, 20f));
 		Assert.Equal(9f, bucket.transform.position.y, 1);
 		Assert.Equal(10f, orb.transform.position.y, 1);
 		Assert.True(bucket.MaxHeight.rotation != pulley);
-		Assert.True(bucket.audioSource1.clip != null);
 
 		Controller.Reset();
 		Engine.Frame();

@@ -54,9 +54,8 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public float minEnergy { get; set; }
 		public float maxEnergy { get; set; }
-		/// <summary>Particles are art the project lacks: this only counts the time simulated.</summary>
-		public void Simulate(float deltaTime) { simulated += deltaTime; }
-		internal float simulated;
+		/// <summary>Particles are art the project lacks: there is nothing to simulate.</summary>
+		public void Simulate(float deltaTime) { }
 	}
 
 	public class Rigidbody : Component

@@ -47,7 +47,6 @@ namespace UnityEngine
 		public Animation animation { get { return gameObject.animation; } }
 		public Light light { get { return gameObject.light; } }
 		public ParticleEmitter particleEmitter { get { return gameObject.GetComponent<ParticleEmitter>(); } }
-		public Rigidbody rigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
 
 		/// <summary>Called on a clone once its fields are copied, so a part can copy what it owns.</summary>
 		internal virtual void OnCloned() { }

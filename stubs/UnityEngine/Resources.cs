@@ -17,8 +17,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, GameObject> loaded = new Dictionary<string, GameObject>();
 
-		/// <summary>The folder prefabs are read from.</summary>
-		public static string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		static readonly string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		/// <summary>The prefab of that name, or null when there is none.</summary>
 		public static Object Load(string path)

@@ -79,8 +79,7 @@ namespace UnityEngine
 	{
 		static Dictionary<string, object> values;
 
-		/// <summary>The file the settings are kept in.</summary>
-		public static string path = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+		static readonly string path = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
 
 		static Dictionary<string, object> Values
 		{
