@@ -153,7 +153,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && (Moves(a) || Moves(b)) && a.Bounds.Overlaps(b.Bounds, 0f))
+					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && (Moves(a) || Moves(b)) && a.Bounds.Overlaps(b.Bounds))
 						now.Add((a, b));
 				}
 			foreach (var p in now)
@@ -193,8 +193,7 @@ namespace UnityEngine
 		/// <summary>Instantiate: a copy of the object with its children and components, their fields copied and references inside it pointed at the copy's own parts.</summary>
 		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
-			Component part = original as Component;
-			GameObject source = part != null ? part.gameObject : (GameObject)original;
+			GameObject source = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = Copy(source, map);
 			copy.name = source.name + "(Clone)";
@@ -206,7 +205,7 @@ namespace UnityEngine
 			root.rotation = rotation;
 			foreach (Object o in map.Values) if (o is Component) ((Component)o).OnCloned();
 			foreach (Object o in map.Values) if (o is MonoBehaviour) Send((Component)o, "Awake");
-			return part != null ? map[part] : copy;
+			return copy;
 		}
 
 		static GameObject Copy(GameObject source, Dictionary<Object, Object> map)

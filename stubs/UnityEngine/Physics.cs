@@ -11,10 +11,10 @@ namespace UnityEngine
 	internal struct Box
 	{
 		public Vector3 min, max;
-		public bool Overlaps(Box o, float skin)
+		public bool Overlaps(Box o)
 		{
 			for (int i = 0; i < 3; i++)
-				if (max[i] <= o.min[i] + skin || o.max[i] <= min[i] + skin) return false;
+				if (max[i] <= o.min[i] || o.max[i] <= min[i]) return false;
 			return true;
 		}
 		public bool Holds(Vector3 p)
