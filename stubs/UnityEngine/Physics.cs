@@ -87,9 +87,8 @@ namespace UnityEngine
 				if (d == 0) continue;
 				Box b = Bounds;
 				Collider stop = null;
-				foreach (Collider c in Physics.All())
+				foreach (Collider c in Obstacles())
 				{
-					if (c == this || c.isTrigger || Physics.IsPartOf(c.transform, transform)) continue;
 					Box o = c.Bounds;
 					bool across = true;
 					for (int i = 0; i < 3; i++)
@@ -114,13 +113,19 @@ namespace UnityEngine
 			return flags;
 		}
 
+		/// <summary>The solid colliders that stop this controller: all but triggers and its own.</summary>
+		IEnumerable<Collider> Obstacles()
+		{
+			foreach (Collider c in Physics.All())
+				if (c != this && !c.isTrigger && !Physics.IsPartOf(c.transform, transform)) yield return c;
+		}
+
 		/// <summary>Whether a solid collider lies just under the controller, touching it.</summary>
 		bool Resting()
 		{
 			Box b = Bounds;
-			foreach (Collider c in Physics.All())
+			foreach (Collider c in Obstacles())
 			{
-				if (c == this || c.isTrigger || Physics.IsPartOf(c.transform, transform)) continue;
 				Box o = c.Bounds;
 				if (Math.Abs(b.min.y - o.max.y) <= 2 * Skin && b.max.x > o.min.x && o.max.x > b.min.x && b.max.z > o.min.z && o.max.z > b.min.z)
 					return true;
