@@ -80,6 +80,7 @@ public class MenuTests : GameTest
 		options.holdTime = 0.5f;
 		options.fadeTime = 1f;
 		PlayerPrefs.SetInt("Levels Completed", 3);
+		PlayerPrefs.Save();
 		Engine.Frame();
 		bool full = Screen.fullScreen;
 		Press(KeyCode.Return);
@@ -101,6 +102,11 @@ public class MenuTests : GameTest
 		Engine.Run(2f);
 		Assert.True(options == null);
 		Assert.NotNull(GameObject.Find("Title(Clone)").GetComponent<TitleScreen>());
+		for (int i = 0; i < 3; i++) Press(KeyCode.DownArrow);
+		Press(KeyCode.Return);
+		Engine.Run(3f);
+		Assert.True(Engine.QuitAsked);
+		Assert.DoesNotContain("Levels Completed", System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "PlayerPrefs.txt")));
 	}
 
 	[Fact]

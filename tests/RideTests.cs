@@ -43,9 +43,12 @@ public class RideTests : GameTest
 		Assert.True(Prompt().GetComponent<GUITexture>().color.a > 0.5f);
 		Assert.True(minecart.model.renderer.material.color.b < 0.5f);
 
+		minecart.audioSource.clip.length = 100;
+		minecart.audioSource.enabled = false; // off in the scene until the cart rolls
 		Push();
 		GameObject orb = GameObject.FindWithTag("Lightball");
 		Engine.Run(1f);
+		Assert.True(minecart.audioSource.isPlaying);
 		Assert.True(cart.transform.position.x > 5f);
 		Assert.InRange(cart.transform.position.x - Player.transform.position.x, 1.9f, 2.1f);
 		Assert.InRange(cart.transform.position.x - orb.transform.position.x, -0.1f, 0.1f);
@@ -53,6 +56,7 @@ public class RideTests : GameTest
 		Assert.InRange(cart.transform.position.x, 15f, 16f);
 		Assert.True(RunUntil(() => orb == null, 2f));
 		Assert.InRange(cart.transform.position.x, 15.8f, 16.2f);
+		Assert.False(minecart.audioSource.isPlaying);
 
 		Controller.Reset();
 		Engine.Frame();

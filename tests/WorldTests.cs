@@ -144,6 +144,9 @@ public class WorldTests : GameTest
 		Walk(1f, () => fall.audioSource.isPlaying);
 		Engine.Run(0.5f);
 		Assert.InRange(fall.audioSource.volume, 0.4f, 0.6f);
+		Engine.Run(1f);
+		Assert.False(fall.audioSource.isPlaying);
+		Assert.Equal(1f, fall.audioSource.volume);
 	}
 
 	[Fact]

@@ -87,8 +87,9 @@ namespace UnityEngine
 	{
 		float played;
 		bool playing;
+		float level = 1f;
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
+		public float volume { get { return level; } set { level = Mathf.Clamp01(value); } }
 		public float pitch { get; set; } = 1f;
 		public bool isPlaying { get { return playing; } }
 		public void Play()
@@ -97,6 +98,8 @@ namespace UnityEngine
 			playing = clip != null;
 		}
 		public void Stop() { playing = false; }
+		/// <summary>As a source that plays on awake: switched on, it plays its clip; switched off, it stops.</summary>
+		internal override void Switched(bool on) { if (on) Play(); else Stop(); }
 		internal void Advance(float seconds)
 		{
 			played += seconds;

@@ -55,7 +55,8 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		bool on = true;
-		public bool enabled { get { return on; } set { on = value; } }
+		public bool enabled { get { return on; } set { if (on != value) Switched(on = value); } }
+		internal virtual void Switched(bool on) { }
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -71,7 +71,8 @@ namespace UnityEngine
 		/// <summary>Records the level asked for; the current scene ends at the end of the frame.</summary>
 		public static void LoadLevel(string name) { Engine.LevelAsked = name; }
 		public static void LoadLevel(int index) { Engine.LevelAsked = index.ToString(CultureInfo.InvariantCulture); }
-		public static void Quit() { Engine.QuitAsked = true; }
+		/// <summary>Records the quit and, as Unity does, saves PlayerPrefs.</summary>
+		public static void Quit() { Engine.QuitAsked = true; PlayerPrefs.Save(); }
 	}
 
 	/// <summary>Saved settings: Save writes them to a file that the next run reads.</summary>
