@@ -213,10 +213,10 @@ public class Game_Controller : ScreenManager {
 					break;
 				}
 			}
+		}
 			
-			if (risingFloor != null) {
-				risingFloor.GetComponent<RisingFloor>().Reset();
-			}
+		if (risingFloor != null) {
+			risingFloor.GetComponent<RisingFloor>().Reset();
 		}
 		
 		if (breakables.Length > 0) {
@@ -304,7 +304,7 @@ public class Game_Controller : ScreenManager {
 			resetPushed = false;
 		}
 		
-		if (startButtonPushed == false) {
+		if (startButtonPushed == false && !levelEnded) {
 			if (Input.GetButton("Start") || Input.GetKey(KeyCode.Escape)) {
 				if (ButtonPushedOnStart == false) {
 					ButtonPushedOnStart = true;
@@ -386,9 +386,9 @@ public class Game_Controller : ScreenManager {
 					}
 					
 					if (Input.GetKey(KeyCode.Return) || Input.GetButton("Jump")) {
-						// timeScale is restored first so that the scene loaded next, or the
-						// resumed game, does not stay frozen.
-						Time.timeScale = 1.0f;
+						// timeScale is restored when the press is taken, so that the scene loaded
+						// next, or the resumed game, does not stay frozen.
+						if (ButtonPushedOnStart == false) Time.timeScale = 1.0f;
 						
 						if (optionOver == 1) {
 							if (ButtonPushedOnStart == false) {

@@ -339,12 +339,12 @@ public class MawMovement : MonoBehaviour {
 					//moving left or right defined by the direction of the lightball
 					if (ctrl.isGrounded) {
 						if (lightball.transform.position.x > transform.position.x) {
-							move.x += ChargeSpeed;
+							move.x += 1;
 							lastMove = Vector3.right;
 							rayDir = Vector3.right;
 							checkGapDir = new Vector3 (1.75f, -2f, 0);
 						} else if (lightball.transform.position.x < transform.position.x) {
-							move.x -= ChargeSpeed;
+							move.x -= 1;
 							lastMove = -Vector3.right;
 							rayDir = -Vector3.right;
 							checkGapDir = new Vector3 (-1.75f, -2f, 0);

@@ -146,6 +146,7 @@ public class MovementWithAnimation : Base {
 	/// </summary>
 	public void Respawned() {
 		recovering = true;
+		lastMoveX = 0.0f;
 		respawn = false;
 		playingRespawnSound = false;
 	}

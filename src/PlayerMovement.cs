@@ -88,7 +88,7 @@ public class PlayerMovement : Base {
 		
 		// Check hit environment
 		
-		if (flags == CollisionFlags.Below) {
+		if ((flags & CollisionFlags.Below) != 0) {
 			//If hitting ground 
 			move.y = 0;
 			jumpSpeed = 0.0f;

@@ -127,10 +127,8 @@ private Vector3 startingPos;
 		if (hit.gameObject.tag == "Player")
 		{
 			reset = true;
-			// This uses the player cached in Update, so it depends on the floor having been
-			// activated first.
-			player.GetComponent<Respawn>().RespawnPlayer();
-			player.GetComponent<SpawnLightball>().DestroyThese("Enemy");
+			hit.gameObject.GetComponent<Respawn>().RespawnPlayer();
+			hit.gameObject.GetComponent<SpawnLightball>().DestroyThese("Enemy");
 		}
 	}
 }

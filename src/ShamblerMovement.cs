@@ -366,10 +366,9 @@ public class ShamblerMovement : MonoBehaviour
         if (waiting)
         {
             this.walk = false;
-            this.idle = true;
+            this.idle = !this.bite;
             this.notice = false;
             this.charge = false;
-            this.bite = false;
             //if it still has time left to wait...
             if (TimeLeftToWait > 0)
             {

@@ -83,6 +83,8 @@ public class EnemyTests : GameTest
 		Assert.Equal(waiting.x, shambler.transform.position.x, 1);
 		Walk(-1f, () => Player.GetComponent<MovementWithAnimation>().respawn);
 		Assert.True(shambler.bite);
+		Engine.Frame();
+		Assert.True(clips.IsPlaying("bite"));
 	}
 
 	[Fact]
@@ -168,6 +170,9 @@ public class EnemyTests : GameTest
 		Press(KeyCode.E);
 		Assert.True(RunUntil(() => maw.renderer.material.color == Color.blue, 3f));
 		Assert.True(RunUntil(() => maw.renderer.material.color == Color.red, 2f));
+		float x = maw.transform.position.x;
+		Engine.Run(0.25f);
+		Assert.InRange((x - maw.transform.position.x) / 0.25f, 0.9f * maw.ChargeSpeed, 1.1f * maw.ChargeSpeed);
 		Assert.True(RunUntil(() => GameObject.FindWithTag("Lightball") == null, 10f));
 		Assert.Null(GameObject.FindWithTag("Shadow"));
 	}

@@ -60,6 +60,7 @@ public class LevelFlowMoreTests : GameTest
 		player.GetComponent<SpawnLightball>().enabled = true;
 		Engine.Run(0.5f);
 		Input.SetButton("Start", true);
+		Input.SetKey(KeyCode.Return, true);
 		Engine.Frame();
 		Input.SetButton("Start", false);
 		Engine.Frame();
@@ -114,6 +115,7 @@ public class LevelFlowMoreTests : GameTest
 			gc.LevelEnded();
 			Engine.Frame();
 			for (int i = 0; i < option; i++) Press(KeyCode.DownArrow);
+			Press(KeyCode.Escape);
 			Input.SetKey(KeyCode.Return, true);
 			Engine.Frame();
 			Assert.Equal(asked[option], Engine.LevelAsked);

@@ -226,6 +226,20 @@ public class MechanismTests : GameTest
 		Assert.True(RunUntil(() => Player.GetComponent<MovementWithAnimation>().respawn, 15f));
 		Engine.Run(6f);
 		Assert.Equal(-20f, floor.transform.position.y);
+
+		Walk(1f, () => floor.transform.position.y > -20f);
+		Engine.Run(0.5f);
+		Controller.Reset();
+		Engine.Run(4f);
+		Assert.Equal(-20f, floor.transform.position.y);
+
+		Engine.EndScene();
+		Stage();
+		Scenes.Trigger("RisingFloor", new Vector3(0, -20, 0), new Vector3(40, 2, 4)).AddComponent<RisingFloor>();
+		Engine.Frame();
+		Player.transform.position = new Vector3(0, -20, 0);
+		Assert.True(RunUntil(() => Player.GetComponent<MovementWithAnimation>().respawn, 1f));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -250,6 +264,10 @@ public class MechanismTests : GameTest
 		Assert.Equal(1f, saw.transform.position.y, 3);
 		Walk(-1f, () => Player.GetComponent<MovementWithAnimation>().respawn);
 		Assert.Equal(4f, saw.transform.position.y);
+		Assert.True(RunUntil(() => !Player.GetComponent<MovementWithAnimation>().respawn));
+		float x = Player.transform.position.x;
+		Engine.Run(2f);
+		Assert.Equal(x, Player.transform.position.x, 2);
 	}
 
 	[Fact]

@@ -89,5 +89,12 @@ public class PlayerTests : GameTest
 		Input.SetKey(KeyCode.A, false);
 		Assert.True(player.transform.position.x < 2f);
 		Assert.Equal(0f, player.transform.position.y, 2);
+
+		Input.SetKey(KeyCode.D, true);
+		Engine.Run(1f);
+		top = 0;
+		Press(KeyCode.Space);
+		for (int i = 0; i < 60; i++) { Engine.Frame(); top = System.Math.Max(top, player.transform.position.y); }
+		Assert.True(top > 1f);
 	}
 }
