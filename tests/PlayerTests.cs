@@ -56,6 +56,39 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void MovementWithAnimationSlidesDownARampThenStopsOnTheFloorBeyond()
+	{
+		Scenes.Block("Floor", new Vector3(-20, -1, -2), new Vector3(20, 0, 2));
+		// Turned 30 degrees about z: the top face runs from its low end at (-2.85, 0) up to (2.35, 3).
+		Scenes.Block("Ramp", new Vector3(-3, 0.567f, -2), new Vector3(3, 1.567f, 2)).transform.rotation = Quaternion.Euler(0, 0, 30);
+		Scenes.Controller(1, "Level_2", new GameObject("End").transform);
+		GameObject player = Scenes.Player(new Vector3(1, 3, 0));
+		MovementWithAnimation move = player.GetComponent<MovementWithAnimation>();
+		Assert.True(RunUntil(() => GameObject.Find("SlideParticle(Clone)") != null, 2f));
+		float x = player.transform.position.x;
+		Engine.Run(5f / 60f);
+		float early = (x - player.transform.position.x) * 12f;
+		Engine.Run(0.5f);
+		x = player.transform.position.x;
+		Engine.Run(0.25f);
+		// slideDir is the normal with its y mirrored, (-sin 30, -cos 30): at full speed x falls by slideSpeedMax * sin 30 a second.
+		Assert.Equal(move.slideSpeedMax * 0.5f, (x - player.transform.position.x) * 4f, 1);
+		Assert.True(early < 1f);
+		Assert.True(player.animation.IsPlaying("sliding"));
+		Assert.True(move.audioSource3.isPlaying);
+		Assert.StartsWith("slideSounds", move.audioSource3.clip.name);
+
+		Assert.True(RunUntil(() => GameObject.Find("SlideParticle(Clone)") == null, 2f));
+		Assert.True(player.transform.position.x < -2.85f);
+		x = player.transform.position.x;
+		Engine.Run(1f);
+		Assert.Equal(x, player.transform.position.x, 2);
+		Assert.Equal(0f, player.transform.position.y, 2);
+		Assert.False(move.audioSource3.isPlaying);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void PlayerMovementWalksJumpsOnlyFromTheGroundAndPushesRigidbodies()
 	{
 		Scenes.Block("Floor", new Vector3(-10, -1, -2), new Vector3(30, 0, 2));

@@ -1,5 +1,6 @@
 // A stand-in for the Unity engine: plain physics, written from the scripts' calls. Not Unity's code.
-// Colliders are axis-aligned boxes scaled with their transform; there is no rotation, mass or friction.
+// Colliders are axis-aligned boxes scaled with their transform; there is no mass or friction. A box
+// collider turned about z is a ramp: rays meet its turned faces, and a controller stands on its top face.
 using System;
 using System.Collections.Generic;
 
@@ -46,6 +47,20 @@ namespace UnityEngine
 				return new Box { min = c - half, max = c + half };
 			}
 		}
+
+		internal bool Ramp { get { return this is BoxCollider && transform.rotation.z != 0; } }
+
+		/// <summary>The box in its own transform's space.</summary>
+		internal Box Local { get { return new Box { min = Center - Size * 0.5f, max = Center + Size * 0.5f }; } }
+
+		/// <summary>The height of a ramp's top face over x, or NaN where the face does not reach.</summary>
+		internal float Top(float x)
+		{
+			Box l = Local;
+			Vector3 a = transform.TransformPoint(new Vector3(0, l.max.y, 0)), b = transform.TransformPoint(new Vector3(1, l.max.y, 0)) - a;
+			float u = (x - a.x) / b.x;
+			return u < l.min.x || u > l.max.x ? float.NaN : a.y + u * b.y;
+		}
 	}
 
 	public class BoxCollider : Collider
@@ -90,6 +105,15 @@ namespace UnityEngine
 				foreach (Collider c in Obstacles())
 				{
 					Box o = c.Bounds;
+					if (c.Ramp)
+					{
+						if (b.max.z <= o.min.z || o.max.z <= b.min.z) continue;
+						float x = (b.min.x + b.max.x) * 0.5f, top = c.Top(axis == 0 ? x + d : x);
+						if (axis == 1 && d < 0 && b.min.y >= top - Skin && b.min.y + d < top)
+						{ d = Math.Min(0, top - b.min.y + Skin); stop = c; }
+						else if (axis == 0 && b.min.y < top - Skin && b.max.y > top) { d = 0; stop = c; }
+						continue;
+					}
 					bool across = true;
 					for (int i = 0; i < 3; i++)
 						if (i != axis && (b.max[i] <= o.min[i] + Skin || o.max[i] <= b.min[i] + Skin)) across = false;
@@ -127,7 +151,8 @@ namespace UnityEngine
 			foreach (Collider c in Obstacles())
 			{
 				Box o = c.Bounds;
-				if (Math.Abs(b.min.y - o.max.y) <= 2 * Skin && b.max.x > o.min.x && o.max.x > b.min.x && b.max.z > o.min.z && o.max.z > b.min.z)
+				float top = c.Ramp ? c.Top((b.min.x + b.max.x) * 0.5f) : o.max.y;
+				if (Math.Abs(b.min.y - top) <= 2 * Skin && b.max.x > o.min.x && o.max.x > b.min.x && b.max.z > o.min.z && o.max.z > b.min.z)
 					return true;
 			}
 			return false;
@@ -169,14 +194,17 @@ namespace UnityEngine
 			float best = float.PositiveInfinity;
 			foreach (Collider c in All())
 			{
-				Box b = c.Bounds;
-				if (b.Holds(ray.origin)) continue;
+				bool ramp = c.Ramp;
+				Box b = ramp ? c.Local : c.Bounds;
+				Vector3 origin = ramp ? c.transform.InverseTransformPoint(ray.origin) : ray.origin;
+				Vector3 direction = ramp ? c.transform.InverseTransformPoint(ray.origin + ray.direction) - origin : ray.direction;
+				if (b.Holds(origin)) continue;
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
 				int face = -1;
 				bool miss = false;
 				for (int i = 0; i < 3 && !miss; i++)
 				{
-					float o = ray.origin[i], d = ray.direction[i];
+					float o = origin[i], d = direction[i];
 					if (Math.Abs(d) < 1e-8f) { miss = o < b.min[i] || o > b.max[i]; continue; }
 					float t1 = (b.min[i] - o) / d, t2 = (b.max[i] - o) / d;
 					if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
@@ -186,7 +214,8 @@ namespace UnityEngine
 				if (miss || enter > exit || enter < 0 || enter > distance || enter >= best) continue;
 				best = enter;
 				Vector3 normal = Vector3.zero;
-				normal[face] = ray.direction[face] > 0 ? -1 : 1;
+				normal[face] = direction[face] > 0 ? -1 : 1;
+				if (ramp) normal = c.transform.rotation * normal;
 				hitInfo = new RaycastHit { collider = c, distance = enter, point = ray.origin + ray.direction * enter, normal = normal };
 			}
 			return hitInfo.collider != null;
