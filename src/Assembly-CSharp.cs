@@ -27,7 +27,7 @@ public class AirGeyser : Base
 		}
 		if(renderer)
 		{
-			colorPreset = renderer.material.color;
+			colorPreset = withSMR.GetComponent<Renderer>().material.color;
 		}
 		smr = withSMR.GetComponent<Renderer>();
 	}

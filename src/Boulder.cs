@@ -83,10 +83,9 @@ public class Boulder : Base {
 	public void SetDir( Vector3 dir ){
 		if( ctrl.enabled && ctrl.isGrounded ){
 			travelDir = dir;
-			// SimpleMove applies its own gravity and reads speed per second, so the deltaTime
-			// factor times 201 keeps push speed roughly frame-rate independent only up to that
-			// scale.
-			ctrl.SimpleMove( travelDir * (Time.deltaTime) * 201   );
+			// SimpleMove applies its own gravity and reads speed per second, so the push is 201
+			// times a 60 fps frame, about 3.35 units per second at any frame rate.
+			ctrl.SimpleMove( travelDir * (1f / 60f) * 201   );
 	
 			//allow natural movement to stop if need be. :)
 			moving = true;
@@ -330,7 +329,7 @@ public class Boulder : Base {
 							Color color1 = withRenderer.renderer.material.color;
 							if(color.r > 1f)
 							{
-								color1.r -= Time.deltaTime;
+								color1.r -= Time.deltaTime * 2f;
 							}
 							else if(color.r <= 1f)
 							{

@@ -15,11 +15,11 @@ public class BreakingPlatform : MonoBehaviour {
 	
 	public void Break()
 	{
-		// TimeLeft starts at 1 and drops by one frame's time per call, so the first call already
-		// passes the test.
+		// TimeLeft starts at 1 and drops by one frame's time per call, so the platform breaks once
+		// it has been called for a second.
 		TimeLeft -= Time.deltaTime;
 		
-		if(TimeLeft >= 0)
+		if(TimeLeft <= 0)
 		{
 			Debug.Log("Broken");
 			renderer.enabled = false;
@@ -32,9 +32,10 @@ public class BreakingPlatform : MonoBehaviour {
 	
 	public void Reset()
 	{
-		// Reset runs straight after Break hides the platform, with the same first-call behaviour.
+		// Reset runs straight after Break hides the platform, and shows it again once it has been
+		// called for three seconds.
 		ResetTime -= Time.deltaTime;
-		if(ResetTime >= 0)
+		if(ResetTime <= 0)
 		{
 			Debug.Log("Reset");
 			renderer.enabled = true;

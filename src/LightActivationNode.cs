@@ -51,8 +51,7 @@ public class LightActivationNode : Base {
 			
 			}
 			
-			// The turn-off branch runs for any collider, not just the player.
-			if(!turnOn && !activated){
+			if(!turnOn && !activated && hit.gameObject.tag == "Player"){
 				player.GetComponent<SpawnLightball>().enabled = false;
 				Debug.Log("Night Light ability deactivated!");
 				activated = true;
@@ -71,8 +70,7 @@ public class LightActivationNode : Base {
 					if(hasTimeLimit)
 					{
 					
-						// This countdown runs only inside OnTriggerEnter, so it advances only on
-						// later trigger entries.
+						// The entry starts the countdown; Update carries it on each frame.
 						if(timeLeft > 0f)
 						{
 							timeLeft -= Time.deltaTime;
@@ -122,6 +120,18 @@ public class LightActivationNode : Base {
 			transform.Rotate(Time.deltaTime * rotationSpeed, Time.deltaTime * rotationSpeed, Time.deltaTime * rotationSpeed); 
 		}
 		
+		// While activated, a timed rune counts down, then fires affectedObject once and hides itself.
+		if(activated && hasTimeLimit && affectedObject != null)
+		{
+			timeLeft -= Time.deltaTime;
+			if(timeLeft <= 0f)
+			{
+				affectedObject.GetComponent<TriggerFromSwitch>().TriggerThis();
+				gameObject.renderer.enabled = false;
+				gameObject.collider.enabled = false;
+				activated = false;
+			}
+		}
 	}
 
 }

@@ -36,8 +36,8 @@ public class Minecart : Base {
 	
 	
 	/// <summary>
-	/// colorPreset comes from this object's own renderer, but the fades write to the model's
-	/// renderer. Without a renderer here, colorPreset stays at its default of clear black.
+	/// colorPreset comes from the model's renderer, which the fades write to. Without one,
+	/// colorPreset stays at its default of clear black.
 	/// </summary>
 	void Start () {
 		if(model != null){ //MAKE SURE TO ASSIGN A MODEL IN ANY OBJECTS USING THIS TO PREVENT ERRORS
@@ -54,22 +54,24 @@ public class Minecart : Base {
 		if(player == null){
 			Debug.LogError("Minecart.Start() " + name + " could not find Player");
 			enabled = false; //ensures that no further logic is computed in it's Update() function
+			return;
 		}
 		
-		//if the object has a renderer, this cuts out a small bit of script
-		if(renderer) {
-			colorPreset = renderer.material.color; //get the current colour of the object at the start.
+		//if the model has a renderer, this cuts out a small bit of script
+		if(smr != null) {
+			colorPreset = smr.material.color; //get the current colour of the object at the start.
 		}
 		
 		lightballScript = player.GetComponent<SpawnLightball>();
 	}
 	
 	/// <summary>
-	/// Pausing stops all of Update, including the ride and the reset.
+	/// Pausing stops all of Update, including the ride and the reset, and the cart's sound until
+	/// the ride goes on.
 	/// </summary>
 	public void Paused(bool paused){
 		isPaused = paused;
-		audioSource.enabled = true;
+		audioSource.enabled = !paused && instantiatedLight != null;
 	}
 	
 	public void SetStart(Vector3 startingpos){//sets the starting poisition.

@@ -19,8 +19,7 @@ public class MinecartNode : MonoBehaviour {
 	//because the icons in this editor i will use are 32x32, to make an L shapped corner it would take atleast 21 nodes.
 	private Minecart minecartScript; //stores our minecart script, used to set our locations.
 	/// <summary>
-	/// The array is fixed at 25 entries. A chain longer than that, counting the start node, throws
-	/// IndexOutOfRangeException in getLocations.
+	/// The array starts at 25 entries; getLocations sizes it to the chain, however long.
 	/// </summary>
 	private Vector3[] locations = new Vector3[25];
 	
@@ -45,7 +44,7 @@ public class MinecartNode : MonoBehaviour {
 		}
 		
 		//sets the script from the minecart- this allows the setting of all the nodes
-		minecartScript = Minecart.GetComponent<Minecart>();
+		if(Minecart != null) minecartScript = Minecart.GetComponent<Minecart>();
 		
 		//this means we can see the nodes from the editor - good for debugging in the long run, the node will ignore it's
 		//components.
@@ -62,6 +61,7 @@ public class MinecartNode : MonoBehaviour {
 		// Every linked node needs a MinecartNode, and the chain must end at an EndNode or a null
 		// nextNode. A loop recurses without end.
 		MinecartNode nodescr = node.GetComponent<MinecartNode>();
+		System.Array.Resize(ref locations, i + 1);
 		if(nodescr.nextNode != null && nodescr.EndNode == false){
 			locations[i] = node.transform.position;
 			i++;

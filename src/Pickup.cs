@@ -220,7 +220,7 @@ bool LerpThis;
 	Vector3 current = transform.localScale;
 	if (current.x < target.x)
 	{
-	current.x += Time.deltaTime * 3.0f;
+	current.x = Mathf.Min(current.x + Time.deltaTime * 3.0f, target.x);
 	}
 	else if (current.x >= t.x)
 	{
@@ -229,7 +229,7 @@ bool LerpThis;
 	
 	if (current.y < target.y)
 	{
-	current.y += Time.deltaTime * 3.0f;
+	current.y = Mathf.Min(current.y + Time.deltaTime * 3.0f, target.y);
 	}
 	else if (current.x >= target.y)
 	{
@@ -238,7 +238,7 @@ bool LerpThis;
 	
 	if (current.z < target.z)
 	{
-	current.z += Time.deltaTime * 3.0f;
+	current.z = Mathf.Min(current.z + Time.deltaTime * 3.0f, target.z);
 	}
 	else if (current.z >= target.z)
 	{

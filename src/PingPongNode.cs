@@ -41,11 +41,11 @@ public class PingPongNode : Base {
 			_renderer.material.color = Color.red;
 			enabled = false;
 		}
+		if(!enabled) return;
 		
 		//Attempt to cache the script responsible for driving the node we're assuming.
-		try{
-			otherNodeScript = otherNode.GetComponent<PingPongNode>();
-		}catch{
+		otherNodeScript = otherNode.GetComponent<PingPongNode>();
+		if(otherNodeScript == null){
 			Debug.LogError("PingPongNode.Start()" + name + "'s other node is not a ping pong node." );
 			_renderer.material.color = Color.red;
 			enabled = false;

@@ -19,15 +19,15 @@ InsideParticles.active = false;
 OutsideParticles.active = true;
 Light.active = false;
 player = GameObject.FindWithTag("Player");
-// The node is moved onto the player's Z plane so the player's trigger can reach it. This reads
-// player before the null check below.
-transform.position = new Vector3(transform.position.x, transform.position.y, player.transform.position.z);
+// The node is moved onto the player's Z plane so the player's trigger can reach it.
+if (player != null) transform.position = new Vector3(transform.position.x, transform.position.y, player.transform.position.z);
 
 if (player == null)
 {
 Debug.LogError("Respawn_Node.Start() " + name + " could not find player.");
 renderer.material.color = Color.red;
 enabled = false;
+return;
 }
 renderer.enabled = false;
 // Ten one-second simulation steps start the particles at their steady state.

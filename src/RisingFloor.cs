@@ -91,9 +91,9 @@ private Vector3 startingPos;
 					}
 				}
 				
-				// The step is per frame and scaled by timeScale, not deltaTime, so the rise rate
-				// depends on frame rate and stops when the game is paused.
-				_transform.position = new Vector3(_transform.position.x,  _transform.position.y + currentSpeed * Time.timeScale, _transform.position.z);
+				// The speed is the rise per frame at 60 fps; scaled by deltaTime, the rise rate is the
+				// same at any frame rate and stops when the game is paused.
+				_transform.position = new Vector3(_transform.position.x,  _transform.position.y + currentSpeed * 60f * Time.deltaTime, _transform.position.z);
 		}
 		
 		if (reset)

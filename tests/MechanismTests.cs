@@ -163,6 +163,20 @@ public class MechanismTests : GameTest
 	}
 
 	[Fact]
+	public void TheOlderBreakingPlatformBreaksAfterASecondOfCallsAndComesBackAfterThree()
+	{
+		GameObject platform = Scenes.Block("Platform", new Vector3(0, -1, -1), new Vector3(4, 0, 1));
+		BreakingPlatform breaking = platform.AddComponent<BreakingPlatform>();
+		System.Func<bool> shown = () => platform.renderer.enabled && platform.collider.enabled;
+		for (int i = 0; i < 30; i++) { Engine.Frame(); breaking.Break(); }
+		Assert.True(shown());
+		Assert.True(RunUntil(() => { breaking.Break(); return !shown(); }, 1f));
+		for (int i = 0; i < 120; i++) { Engine.Frame(); breaking.Reset(); }
+		Assert.False(shown());
+		Assert.True(RunUntil(() => { breaking.Reset(); return shown(); }, 1.5f));
+	}
+
+	[Fact]
 	public void PingPongNodesShuttleTheTargetAndTheTriggerHoldsAndReleasesIt()
 	{
 		Stage();
@@ -199,6 +213,13 @@ public class MechanismTests : GameTest
 		Walk(-1f, () => Player.transform.position.x < -3f);
 		Engine.Run(1f);
 		Assert.NotEqual(x, target.transform.position.x);
+
+		PingPongNode lone = Scenes.Block("C", new Vector3(9.5f, 4.5f, -0.5f), new Vector3(10.5f, 5.5f, 0.5f)).AddComponent<PingPongNode>();
+		lone.Target = target;
+		lone.otherNode = hold;
+		Engine.Frame();
+		Assert.False(lone.enabled);
+		Assert.Equal(Color.red, lone.renderer.material.color);
 	}
 
 	[Fact]
@@ -218,6 +239,9 @@ public class MechanismTests : GameTest
 		float y = floor.transform.position.y;
 		Engine.Frame();
 		Assert.Equal(0.015f, floor.transform.position.y - y, 4);
+		y = floor.transform.position.y;
+		Engine.Frame(1f / 30f);
+		Assert.Equal(0.03f, floor.transform.position.y - y, 4);
 		Assert.True(RunUntil(() => floor.transform.position.y > -4.5f, 30f));
 		Engine.Run(0.3f);
 		y = floor.transform.position.y;

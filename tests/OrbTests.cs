@@ -155,6 +155,27 @@ public class OrbTests : GameTest
 	}
 
 	[Fact]
+	public void AnOlderTimedRuneFiresAfterItsTimeAndOnlyThePlayerSetsItOff()
+	{
+		GameObject player = Settled();
+		SpawnLightball spawn = player.GetComponent<SpawnLightball>();
+		GameObject door = Door(new Vector3(20, 0, 0));
+		GameObject off = Scenes.Trigger("Rune", new Vector3(-3, 1, 0), new Vector3(1, 2, 1));
+		LightActivationNode rune = off.AddComponent<LightActivationNode>();
+		rune.affectedObject = door;
+		rune.hasTimeLimit = true;
+		rune.timeLimit = 1f;
+		Scenes.Trigger("Rock", new Vector3(-3, 1, 0), Vector3.one).AddComponent<Rigidbody>();
+		Engine.Frame();
+		Assert.True(spawn.enabled && off.collider.enabled);
+		Walk(-1f, () => !spawn.enabled);
+		Assert.True(door.collider.enabled);
+		Engine.Run(1.2f);
+		Assert.False(door.renderer.enabled || door.collider.enabled);
+		Assert.False(off.renderer.enabled || off.collider.enabled);
+	}
+
+	[Fact]
 	public void ANodeTouchedBecomesTheSpawnPointAndRespawnFliesThePlayerBack()
 	{
 		GameObject player = Settled();

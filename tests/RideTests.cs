@@ -36,7 +36,9 @@ public class RideTests : GameTest
 		minecart.wheels.AddComponent<MeshRenderer>();
 		GameObject end = Node("End", new Vector3(16, 0.5f, 0), cart, null);
 		end.GetComponent<MinecartNode>().EndNode = true;
-		Node("Start", new Vector3(3, 0.5f, 0), cart, Node("Middle", new Vector3(10, 0.5f, 0), cart, end)).GetComponent<MinecartNode>().StartNode = true;
+		GameObject next = Node("Middle", new Vector3(10, 0.5f, 0), cart, end);
+		for (int i = 27; i > 0; i--) next = Node("Step", new Vector3(3 + i * 0.25f, 0.5f, 0), cart, next);
+		Node("Start", new Vector3(3, 0.5f, 0), cart, next).GetComponent<MinecartNode>().StartNode = true;
 		SpawnLightball spawn = Player.GetComponent<SpawnLightball>();
 		Engine.Run(1f);
 		Assert.True(spawn.scriptedLightball);
@@ -45,9 +47,15 @@ public class RideTests : GameTest
 
 		minecart.audioSource.clip.length = 100;
 		minecart.audioSource.enabled = false; // off in the scene until the cart rolls
+		minecart.Paused(true);
+		minecart.Paused(false);
+		Assert.False(minecart.audioSource.isPlaying);
 		Push();
 		GameObject orb = GameObject.FindWithTag("Lightball");
 		Engine.Run(1f);
+		minecart.Paused(true);
+		Assert.False(minecart.audioSource.isPlaying);
+		minecart.Paused(false);
 		Assert.True(minecart.audioSource.isPlaying);
 		Assert.True(cart.transform.position.x > 5f);
 		Assert.InRange(cart.transform.position.x - Player.transform.position.x, 1.9f, 2.1f);
@@ -187,6 +195,10 @@ public class RideTests : GameTest
 		Player = Scenes.Player(Vector3.zero);
 		Engine.Run(1f);
 		Assert.True(Prompt().GetComponent<GUITexture>().color.a > 0.5f);
+		Engine.Frame(1f / 30f);
+		float x = rock.transform.position.x;
+		boulder.SetDir(Vector3.right);
+		Assert.Equal(201f / 60f / 30f, rock.transform.position.x - x, 3);
 
 		System.Action reach = () =>
 		{

@@ -163,6 +163,7 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+		public static float Min(float a, float b) { return a < b ? a : b; }
 	}
 
 	public struct Ray
