@@ -138,7 +138,7 @@ public class AnglerMovement : MonoBehaviour
         Vector3 pPos = transform.position;
         if (pPos.z != zPos)
         {
-            move = new Vector3(move.x, move.y, zPos);
+            move = new Vector3(move.x, move.y, zPos - pPos.z);
         }
 
         // create a ray that is pointing towards our movement direction
@@ -349,7 +349,7 @@ public class AnglerMovement : MonoBehaviour
 
             // Rotation eases towards the target at a rate of 3 × deltaTime per frame instead of
             // turning instantly.
-            Quaternion targetRotation = Quaternion.LookRotation((move * 100f) - transform.position);
+            Quaternion targetRotation = Quaternion.LookRotation(move * 100f);
             transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * 3);
 
             // This resets Z after Move so that collisions cannot push the angler out of its plane.
@@ -460,7 +460,7 @@ public class AnglerMovement : MonoBehaviour
                     // The charge moves at five times moveSpeed.
                     ctrl.Move(toPlayer.normalized * moveSpeed * 5f * Time.deltaTime);
 
-                    transform.LookAt(toPlayer * 100);
+                    transform.LookAt(transform.position + toPlayer * 100);
                 }
 
                 if (!chargingTowards)
@@ -499,7 +499,7 @@ public class AnglerMovement : MonoBehaviour
                         timeToChangeDir = 0;
 
 
-                        Quaternion STarget = Quaternion.LookRotation((stunDir * 100) - transform.position);
+                        Quaternion STarget = Quaternion.LookRotation(stunDir * 100);
                         transform.rotation = Quaternion.Lerp(transform.rotation, STarget, Time.deltaTime * 3);
                     }
                 }

@@ -49,6 +49,7 @@ public class MawMovement : MonoBehaviour {
 		// Looked up once; the trigger and charge code call components on this object, so a Player
 		// must exist at start.
 		player = GameObject.FindWithTag ("Player");
+		TimeLeftToCharge = ChargeWindup;
 	}
 	public void Paused(bool paused){
 		isPaused = paused;
@@ -88,11 +89,11 @@ public class MawMovement : MonoBehaviour {
 					//if grounded then shamble in the direction we last faced
 					if (ctrl.isGrounded) {
 						if (facingRight) {
-							move += Vector3.right;
+							move += Vector3.right * moveSpeed;
 							rayDir = new Vector3 (1.75f, -2.5f, 0);
 							lastMove = Vector3.right;
 						} else if (!facingRight) {
-							move -= Vector3.right;
+							move -= Vector3.right * moveSpeed;
 							rayDir = new Vector3 (-1.75f, -2.5f, 0);
 							lastMove = -Vector3.right;
 						}
@@ -121,7 +122,7 @@ public class MawMovement : MonoBehaviour {
 						if(toLight.magnitude > 10){
 							CollisionFlags flagsOne = ctrl.Move(move * Time.deltaTime);
 							//if we touch the wall or hit a ledge
-							if((!Physics.Raycast(rayOne, out rightRayHit, 2.5f))|| flagsOne == CollisionFlags.Sides){
+							if((!Physics.Raycast(rayOne, out rightRayHit, 2.5f))|| (flagsOne & CollisionFlags.Sides) != 0){
 								//flip the gameobject
 								facingRight = facingRight ? false : true;
 								transform.Rotate(0f,180f,0f);
@@ -140,7 +141,7 @@ public class MawMovement : MonoBehaviour {
 					if(lightball == null){
 						CollisionFlags flags = ctrl.Move(move * Time.deltaTime);
 						//if we touch the wall or hit a ledge
-						if((!Physics.Raycast(rayOne, out rightRayHit, 2.5f))|| flags == CollisionFlags.Sides){
+						if((!Physics.Raycast(rayOne, out rightRayHit, 2.5f))|| (flags & CollisionFlags.Sides) != 0){
 							//flip the gameobject
 							facingRight = facingRight ? false : true;
 							transform.Rotate(0f,180f,0f);

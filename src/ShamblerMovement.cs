@@ -173,7 +173,7 @@ public class ShamblerMovement : MonoBehaviour
 				CollisionFlags flags = ctrl.Move(move * moveSpeed * Time.deltaTime);
 
 				//if the ray hasn't hit a wall or the ray has hit a player, enemy or the sides of the character controller, change direction
-				if(Physics.Raycast(wallCheckRay, out hit, 2.5f) == false || (Physics.Raycast(wallCheckRay, out hit, 2.5f) && hit.collider.gameObject.tag == "Player") || (Physics.Raycast(wallCheckRay, out hit, 2.5f) && hit.collider.gameObject.tag == "Enemy") || flags == CollisionFlags.Sides)
+				if(Physics.Raycast(wallCheckRay, out hit, 2.5f) == false || (Physics.Raycast(wallCheckRay, out hit, 2.5f) && hit.collider.gameObject.tag == "Player") || (Physics.Raycast(wallCheckRay, out hit, 2.5f) && hit.collider.gameObject.tag == "Enemy") || (flags & CollisionFlags.Sides) != 0)
 				{
 					changingDir = true;
 				}
@@ -337,7 +337,7 @@ public class ShamblerMovement : MonoBehaviour
                 }
 
 				//if the character controller has hit it's side (i.e., either a wall or the ground)...
-				if (flags == CollisionFlags.Sides)
+				if ((flags & CollisionFlags.Sides) != 0)
 				{
 					if (facingRight)
 					{

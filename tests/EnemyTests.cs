@@ -141,6 +141,19 @@ public class EnemyTests : GameTest
 		Assert.True(RunUntil(() => angler.moving, 3f));
 	}
 
+	[Fact]
+	public void AnAnglerAwayFromTheOriginFacesTheWayItSwims()
+	{
+		Stage();
+		AnglerMovement angler = Angler(new Vector3(-30, 125, 0));
+		angler.TimeTillChangeDirection = 10f;
+		Engine.Run(2f);
+		Vector3 from = angler.transform.position;
+		Engine.Run(0.25f);
+		Vector3 swim = (angler.transform.position - from).normalized;
+		Assert.True(Vector3.Dot(angler.transform.rotation * Vector3.forward, swim) > 0.9f);
+	}
+
 	static MawMovement Maw(Vector3 at)
 	{
 		MawMovement maw = Body("Maw", at, 1f).AddComponent<MawMovement>();
