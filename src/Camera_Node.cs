@@ -808,15 +808,15 @@ public class Camera_Node : Base {
 												camPos = new Vector3(player.transform.position.x, floorY, distFinal-2.5f);
 											} else if (LevelBeginning == true && LevelEnd == false) {
 												if (player.transform.position.x > checkPoint) {
-													camPos = new Vector3(Lightball.transform.position.x,  Lightball.transform.position.y, distFinal-2.5f);
+													camPos = new Vector3(Lightball.transform.position.x,  floorY, distFinal-2.5f);
 												} else if (player.transform.position.x <= checkPoint) {
-													camPos = new Vector3(checkPoint,  Lightball.transform.position.y, distFinal-2.5f);
+													camPos = new Vector3(checkPoint,  floorY, distFinal-2.5f);
 												}
 											} else if (LevelBeginning == false && LevelEndCamera == true) {
 												if (player.transform.position.x < checkPoint2) {
-													camPos = new Vector3(Lightball.transform.position.x,  Lightball.transform.position.y, distFinal-2.5f);
+													camPos = new Vector3(Lightball.transform.position.x,  floorY, distFinal-2.5f);
 												} else if (player.transform.position.x >= checkPoint2) {
-													camPos = new Vector3(checkPoint2, Lightball.transform.position.y, distFinal-2.5f);
+													camPos = new Vector3(checkPoint2, floorY, distFinal-2.5f);
 												}
 											}
 										}

@@ -68,6 +68,7 @@ public class Game_Controller : ScreenManager {
 	private float fogDensity;
 	private bool Options;
 	private bool ButtonPushedOnStart = false;
+	private bool fastWindows;
 	
 	private int frames;
 	private float medalFadeTime = 0.04f;
@@ -165,6 +166,11 @@ public class Game_Controller : ScreenManager {
 				
 				// Below 50 fps counts toward lowering quality and above 59 toward raising it;
 				// anything between resets the count.
+				// A slow window after fast ones, or a fast one after slow, starts the count again.
+				if ((tmpFloat > 59f) != fastWindows) {
+					changeTime = 0;
+				}
+				fastWindows = tmpFloat > 59f;
 				if (tmpFloat < 50f) {
 					if (changeTime < 2) {
 						changeTime++;
@@ -473,7 +479,8 @@ public class Game_Controller : ScreenManager {
 					delay = 0.0f;
 				}
 				
-				if (Input.GetKey(KeyCode.Return) || Input.GetButton("Jump")) {
+				// A press still held from the level's last moment is ignored until every key is let go.
+				if ((Input.GetKey(KeyCode.Return) || Input.GetButton("Jump")) && ButtonPushedOnStart == false) {
 					Time.timeScale = 1.0f;
 					
 					if (optionOver == 0) {
@@ -549,6 +556,7 @@ public class Game_Controller : ScreenManager {
 		PlayerPrefs.Save();
 		
 		levelEnded = true;
+		ButtonPushedOnStart = true;
 	}
 	
 	/// <summary>

@@ -218,8 +218,8 @@ public class LevelSelect2 : ScreenManager {
 			// Once fade is set this branch stops running, so the choice of level or HOME is frozen
 			// at that point.
 			if (Input.GetKey(KeyCode.Return) || Input.GetButton("Jump") || Input.GetButton("Start")) {
-				selectSound.Play ();
 				if(!buttonPushedOnStart){
+					selectSound.Play ();
 					fade = true;							// Starts fading out based on Space/Enter
 				}
 			}

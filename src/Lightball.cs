@@ -89,7 +89,7 @@ public class Lightball : Base
     void Update()
     {
         if (!isPaused){
-        if(!grown){ //if it's not grown, continue growing
+        if(!grown && smr != null){ //if it's not grown, continue growing
             changeSize("grow");
             // Exact Vector3 equality works here only because each axis gets clamped to
             // startingScale exactly.
@@ -98,7 +98,6 @@ public class Lightball : Base
             }
         }
 
-        // This check comes after the grow step above, which already dereferences smr.
         if (smr != null) //if there is no SMR for this instance of Lightball, it's being destroyed. no point doing colour changing...
         {
             //if it's going to be brighter...

@@ -112,8 +112,11 @@ public class LevelFlowMoreTests : GameTest
 			Application.loadedLevel = 3;
 			Game_Controller gc = Scenes.Level(1, "Level_2");
 			Engine.Frame();
+			Input.SetButton("Jump", true);
 			gc.LevelEnded();
 			Engine.Frame();
+			Assert.Null(Engine.LevelAsked);
+			Input.SetButton("Jump", false);
 			for (int i = 0; i < option; i++) Press(KeyCode.DownArrow);
 			Press(KeyCode.Escape);
 			Input.SetKey(KeyCode.Return, true);
