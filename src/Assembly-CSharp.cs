@@ -25,11 +25,11 @@ public class AirGeyser : Base
 			Debug.LogError("AirGeyser.Start() " + name + " could not find Player");
 			enabled = false;
 		}
+		smr = withSMR.GetComponent<Renderer>();
 		if(renderer)
 		{
-			colorPreset = withSMR.GetComponent<Renderer>().material.color;
+			colorPreset = smr.material.color;
 		}
-		smr = withSMR.GetComponent<Renderer>();
 	}
 
 	public void setLightball(GameObject lightball)

@@ -19,8 +19,6 @@ InsideParticles.active = false;
 OutsideParticles.active = true;
 Light.active = false;
 player = GameObject.FindWithTag("Player");
-// The node is moved onto the player's Z plane so the player's trigger can reach it.
-if (player != null) transform.position = new Vector3(transform.position.x, transform.position.y, player.transform.position.z);
 
 if (player == null)
 {
@@ -29,6 +27,8 @@ renderer.material.color = Color.red;
 enabled = false;
 return;
 }
+// The node is moved onto the player's Z plane so the player's trigger can reach it.
+transform.position = new Vector3(transform.position.x, transform.position.y, player.transform.position.z);
 renderer.enabled = false;
 // Ten one-second simulation steps start the particles at their steady state.
 for (int i = 0; i < 10; i++)
