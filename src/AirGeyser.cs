@@ -58,10 +58,10 @@ public class AirGeyser : Base
 			{
 				instantiatedCubeParticles = (GameObject)Instantiate(Resources.Load("CubeSteamParticle"), transform.position, new Quaternion(0f, 0f, 0f, 0f));
 			}
-			Vector3 vector = instantiatedLight.transform.position - transform.position;
+			Vector3 toLight = instantiatedLight.transform.position - transform.position;
 			// The orb rises at riseSpeed units per second until it is MaxHeight away from the
 			// vent, then only keeps spinning.
-			if(vector.magnitude < MaxHeight)
+			if(toLight.magnitude < MaxHeight)
 			{
 				instantiatedLight.transform.position = new Vector3(instantiatedLight.transform.position.x, instantiatedLight.transform.position.y + Time.deltaTime * riseSpeed, instantiatedLight.transform.position.z);
 				// The steam particle cube trails half a unit below the orb.
@@ -76,63 +76,63 @@ public class AirGeyser : Base
 				// Near the geyser with no orb, the player's SpawnLightball is put into scripted
 				// mode and pointed at this object.
 				player.GetComponent<SpawnLightball>().scriptedLightball = true;
-				player.GetComponent<SpawnLightball>().SetFromScripted(base.gameObject, "geyser");
+				player.GetComponent<SpawnLightball>().SetFromScripted(gameObject, "geyser");
 			}
 			if(this.ButtonCallout == null)
 			{
 				// The B prompt is created fully transparent and faded in through ChangeColor, so
 				// it never pops in.
-				this.ButtonCallout = (GameObject)(UnityEngine.Object)Instantiate(Resources.Load("B Callout2"), base.transform.position, base.transform.rotation);
+				this.ButtonCallout = (GameObject)Instantiate(Resources.Load("B Callout2"), transform.position, transform.rotation);
 				this.ButtonCallout.GetComponent<ButtonCallout>().target = _transform;
-				GUITexture component = this.ButtonCallout.GetComponent<GUITexture>();
-				Color color = component.color;
+				GUITexture gt = this.ButtonCallout.GetComponent<GUITexture>();
+				Color color = gt.color;
 				color.a = 0f;
-				component.color = color;
+				gt.color = color;
 			}
 			if(this.ButtonCallout != null)
 			{
 				if(instantiatedLight == null)
 				{
-					GUITexture component2 = this.ButtonCallout.GetComponent<GUITexture>();
-					component2.color = base.ChangeColor(component2.color, new Color(1f, 1f, 1f, 1f), 1f);
+					GUITexture gt = this.ButtonCallout.GetComponent<GUITexture>();
+					gt.color = ChangeColor(gt.color, new Color(1f, 1f, 1f, 1f), 1f);
 				}
 				if(instantiatedLight != null)
 				{
-					GUITexture component3 = this.ButtonCallout.GetComponent<GUITexture>();
-					component3.color = base.ChangeColor(component3.color, new Color(1f, 1f, 1f, 0f), 1f);
+					GUITexture gt = this.ButtonCallout.GetComponent<GUITexture>();
+					gt.color = ChangeColor(gt.color, new Color(1f, 1f, 1f, 0f), 1f);
 				}
 			}
 			if(renderer)
 			{
 				// Tints the withSMR renderer toward red at 2 units per second per channel;
 				// overshoot past 0 or 1 is left to the Color setter.
-				Color color2 = smr.material.color;
-				if(color2.b > 0f)
+				Color color = smr.material.color;
+				if(color.b > 0f)
 				{
-					color2.b -= Time.deltaTime * 2f;
+					color.b -= Time.deltaTime * 2f;
 				}
-				if(color2.g > 0f)
+				if(color.g > 0f)
 				{
-					color2.g -= Time.deltaTime * 2f;
+					color.g -= Time.deltaTime * 2f;
 				}
-				if(color2.r < 1f)
+				if(color.r < 1f)
 				{
-					color2.r += Time.deltaTime * 2f;
+					color.r += Time.deltaTime * 2f;
 				}
-				smr.material.color = color2;
+				smr.material.color = color;
 			}
 		}
 		else if(toPlayer.magnitude > 1.25f)
 		{
 			if(this.ButtonCallout != null)
 			{
-				GUITexture component4 = this.ButtonCallout.GetComponent<GUITexture>();
-				component4.color = base.ChangeColor(component4.color, new Color(1f, 1f, 1f, 0f), 1f);
+				GUITexture gt = this.ButtonCallout.GetComponent<GUITexture>();
+				gt.color = ChangeColor(gt.color, new Color(1f, 1f, 1f, 0f), 1f);
 				// The prompt is destroyed only after its fade-out reaches zero alpha, so leaving
 				// the radius still shows the fade.
-				if(component4.color.a <= 0f)
+				if(gt.color.a <= 0f)
 				{
-					UnityEngine.Object.Destroy(this.ButtonCallout);
+					Destroy(this.ButtonCallout);
 				}
 			}
 			if(instantiatedLight == null)
@@ -143,39 +143,39 @@ public class AirGeyser : Base
 				steam.maxEnergy = 1f;
 				if(instantiatedCubeParticles != null)
 				{
-					UnityEngine.Object.Destroy(instantiatedCubeParticles);
+					Destroy(instantiatedCubeParticles);
 				}
 				if(renderer)
 				{
-					Color color3 = smr.material.color;
+					Color color = smr.material.color;
 					// Each channel steps back toward the preset by 2 per second and may overshoot
 					// by up to one step, so it can flicker around the stored colour instead of
 					// landing on it.
-					if(color3.b > colorPreset.b)
+					if(color.b > colorPreset.b)
 					{
-						color3.b -= Time.deltaTime * 2f;
+						color.b -= Time.deltaTime * 2f;
 					}
-					else if(color3.b < colorPreset.b)
+					else if(color.b < colorPreset.b)
 					{
-						color3.b += Time.deltaTime * 2f;
+						color.b += Time.deltaTime * 2f;
 					}
-					if(color3.g > colorPreset.g)
+					if(color.g > colorPreset.g)
 					{
-						color3.g -= Time.deltaTime * 2f;
+						color.g -= Time.deltaTime * 2f;
 					}
-					else if(color3.g < colorPreset.g)
+					else if(color.g < colorPreset.g)
 					{
-						color3.g += Time.deltaTime * 2f;
+						color.g += Time.deltaTime * 2f;
 					}
-					if(color3.r > colorPreset.r)
+					if(color.r > colorPreset.r)
 					{
-						color3.r -= Time.deltaTime * 2f;
+						color.r -= Time.deltaTime * 2f;
 					}
-					else if(color3.r < colorPreset.r)
+					else if(color.r < colorPreset.r)
 					{
-						color3.r += Time.deltaTime * 2f;
+						color.r += Time.deltaTime * 2f;
 					}
-					smr.material.color = color3;
+					smr.material.color = color;
 				}
 			}
 		}

@@ -18,7 +18,7 @@ public class BreakablePlatform : MonoBehaviour
 
 	private void Start()
 	{
-		ColorPreset = base.renderer.material.color;
+		ColorPreset = renderer.material.color;
 		model.animation["falling horizontal"].speed = 2.75f;
 	}
 
@@ -31,7 +31,7 @@ public class BreakablePlatform : MonoBehaviour
 		breaking = false;
 		broken = false;
 		model.animation.CrossFade("reset horizontal");
-		base.collider.enabled = true;
+		collider.enabled = true;
 		triggered = false;
 	}
 
@@ -64,12 +64,10 @@ public class BreakablePlatform : MonoBehaviour
 			}
 			if(breaking)
 			{
-				// Progress through the countdown: with timeTillBreak 2 and timeLeft 0.5, num is
-				// 0.25 and the pitch becomes 1.75. The clamp below keeps it at most 2 once
-				// timeLeft goes negative.
-				float num = timeLeft / timeTillBreak;
-				float num2 = 1f - num;
-				audioSource.pitch = 1f + num2;
+				// The pitch rises with the countdown's progress: with timeTillBreak 2 and timeLeft
+				// 0.5, a quarter is left and the pitch becomes 1.75. The clamp below keeps it at
+				// most 2 once timeLeft goes negative.
+				audioSource.pitch = 1f + (1f - timeLeft / timeTillBreak);
 				if(audioSource.pitch > 2f)
 				{
 					audioSource.pitch = 2f;
@@ -96,7 +94,7 @@ public class BreakablePlatform : MonoBehaviour
 			if(broken)
 			{
 				model.animation.CrossFade("falling horizontal");
-				base.collider.enabled = false;
+				collider.enabled = false;
 				thisactive = false;
 				audioSource.pitch = 1f;
 				// breakSounds must hold at least one clip; Random.Range with an int upper bound

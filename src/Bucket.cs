@@ -93,25 +93,25 @@ public class Bucket : Base
 					{
 						// Target is one unit below MaxHeight because the carried light sits one
 						// unit above the bucket, so the light stops level with MaxHeight.
-						Vector3 vector = transform.position - new Vector3(_transform.position.x, ((Component)MaxHeight).transform.position.y - 1f, _transform.position.z);
-						if(transform.position.y < ((Component)MaxHeight).transform.position.y - 1f)
+						Vector3 toTop = transform.position - new Vector3(_transform.position.x, MaxHeight.position.y - 1f, _transform.position.z);
+						if(transform.position.y < MaxHeight.position.y - 1f)
 						{
 							// Speed ramps by a fixed 0.015 per frame rather than per second: it
 							// accelerates toward MaxSpeed while more than 2 units away and brakes
 							// to no less than about 0.25 inside that range, so the bucket always
 							// keeps creeping until it reaches the target.
-							if(vector.magnitude > 2f)
+							if(toTop.magnitude > 2f)
 							{
 								if(Speed < MaxSpeed)
 								{
 									Speed += 0.015f;
 								}
 							}
-							else if(vector.magnitude <= 2f && Speed > 0.25f)
+							else if(toTop.magnitude <= 2f && Speed > 0.25f)
 							{
 								Speed -= 0.015f;
 							}
-							((Component)MaxHeight).transform.Rotate(0f, -1f * Speed, 0f);
+							MaxHeight.Rotate(0f, -1f * Speed, 0f);
 							_transform.position = new Vector3(_transform.position.x, _transform.position.y + Time.deltaTime * Speed, _transform.position.z);
 							if(!audioSource1.isPlaying && !audioSource2.isPlaying)
 							{
@@ -133,48 +133,48 @@ public class Bucket : Base
 					{
 						if(GoingUp)
 						{
-							Vector3 vector2 = _transform.position - new Vector3(_transform.position.x, ((Component)MaxHeight).transform.position.y - 1f, _transform.position.z);
-							if(transform.position.y < ((Component)MaxHeight).transform.position.y - 1f)
+							Vector3 toTop = _transform.position - new Vector3(_transform.position.x, MaxHeight.position.y - 1f, _transform.position.z);
+							if(transform.position.y < MaxHeight.position.y - 1f)
 							{
-								if(vector2.magnitude > 2f)
+								if(toTop.magnitude > 2f)
 								{
 									if(Speed < MaxSpeed)
 									{
 										Speed += 0.015f;
 									}
 								}
-								else if(vector2.magnitude <= 2f && Speed > 0.25f)
+								else if(toTop.magnitude <= 2f && Speed > 0.25f)
 								{
 									Speed -= 0.015f;
 								}
-								((Component)MaxHeight).transform.Rotate(0f, -1f * Speed, 0f);
+								MaxHeight.Rotate(0f, -1f * Speed, 0f);
 								_transform.position = new Vector3(_transform.position.x, _transform.position.y + Time.deltaTime * Speed, _transform.position.z);
 							}
-							else if(transform.position.y >= ((Component)MaxHeight).transform.position.y - 1f)
+							else if(transform.position.y >= MaxHeight.position.y - 1f)
 							{
 								GoingUp = false;
 							}
 						}
 						else if(!GoingUp)
 						{
-							Vector3 vector3 = _transform.position - new Vector3(_transform.position.x, ((Component)MinHeight).transform.position.y + 1f, _transform.position.z);
-							if(_transform.position.y > ((Component)MinHeight).transform.position.y + 1f)
+							Vector3 toBottom = _transform.position - new Vector3(_transform.position.x, MinHeight.position.y + 1f, _transform.position.z);
+							if(_transform.position.y > MinHeight.position.y + 1f)
 							{
-								if(vector3.magnitude > 2f)
+								if(toBottom.magnitude > 2f)
 								{
 									if(Speed < MaxSpeed)
 									{
 										Speed += 0.015f;
 									}
 								}
-								else if(vector3.magnitude <= 2f && Speed > 0.25f)
+								else if(toBottom.magnitude <= 2f && Speed > 0.25f)
 								{
 									Speed -= 0.015f;
 								}
-								((Component)MaxHeight).transform.Rotate(0f, 1f * Speed, 0f);
+								MaxHeight.Rotate(0f, 1f * Speed, 0f);
 								_transform.position = new Vector3(_transform.position.x, _transform.position.y - Time.deltaTime * Speed, _transform.position.z);
 							}
-							else if(_transform.position.y <= ((Component)MinHeight).transform.position.y + 1f)
+							else if(_transform.position.y <= MinHeight.position.y + 1f)
 							{
 								player.GetComponent<SpawnLightball>().endScriptedOnThis = true;
 								ThisActive = false;
@@ -187,23 +187,23 @@ public class Bucket : Base
 						{
 							// DownThenUp disables the collider for the whole climb.
 							collider.enabled = false;
-							Vector3 vector4 = _transform.position - new Vector3(_transform.position.x, ((Component)MaxHeight).transform.position.y - 1f, _transform.position.z);
-							if(_transform.position.y < ((Component)MaxHeight).transform.position.y - 1f)
+							Vector3 toTop = _transform.position - new Vector3(_transform.position.x, MaxHeight.position.y - 1f, _transform.position.z);
+							if(_transform.position.y < MaxHeight.position.y - 1f)
 							{
-								if(vector4.magnitude > 2f)
+								if(toTop.magnitude > 2f)
 								{
 									if(Speed < MaxSpeed)
 									{
 										Speed += 0.015f;
 									}
 								}
-								else if(vector4.magnitude <= 2f && Speed > 0.25f)
+								else if(toTop.magnitude <= 2f && Speed > 0.25f)
 								{
 									Speed -= 0.015f;
 								}
 								_transform.position = new Vector3(_transform.position.x, _transform.position.y + Time.deltaTime * Speed, _transform.position.z);
 							}
-							else if(_transform.position.y >= ((Component)MaxHeight).transform.position.y - 1f)
+							else if(_transform.position.y >= MaxHeight.position.y - 1f)
 							{
 								player.GetComponent<SpawnLightball>().endScriptedOnThis = true;
 								ThisActive = false;
@@ -211,23 +211,23 @@ public class Bucket : Base
 						}
 						else if(!GoingUp)
 						{
-							Vector3 vector5 = _transform.position - new Vector3(_transform.position.x, ((Component)MinHeight).transform.position.y + 1f, _transform.position.z);
-							if(_transform.position.y > ((Component)MinHeight).transform.position.y + 1f)
+							Vector3 toBottom = _transform.position - new Vector3(_transform.position.x, MinHeight.position.y + 1f, _transform.position.z);
+							if(_transform.position.y > MinHeight.position.y + 1f)
 							{
-								if(vector5.magnitude > 2f)
+								if(toBottom.magnitude > 2f)
 								{
 									if(Speed < MaxSpeed)
 									{
 										Speed += 0.015f;
 									}
 								}
-								else if(vector5.magnitude <= 2f && Speed > 0.25f)
+								else if(toBottom.magnitude <= 2f && Speed > 0.25f)
 								{
 									Speed -= 0.015f;
 								}
 								_transform.position = new Vector3(_transform.position.x, _transform.position.y - Time.deltaTime * Speed, _transform.position.z);
 							}
-							else if(_transform.position.y <= ((Component)MinHeight).transform.position.y + 1f)
+							else if(_transform.position.y <= MinHeight.position.y + 1f)
 							{
 								GoingUp = true;
 								collider.enabled = false;
@@ -248,88 +248,88 @@ public class Bucket : Base
 					{
 						if(this.ButtonCallout == null)
 						{
-							this.ButtonCallout = (GameObject)(UnityEngine.Object)Instantiate(Resources.Load("B Callout2"), base.transform.position, base.transform.rotation);
+							this.ButtonCallout = (GameObject)Instantiate(Resources.Load("B Callout2"), transform.position, transform.rotation);
 							this.ButtonCallout.GetComponent<ButtonCallout>().target = _transform;
-							GUITexture component = this.ButtonCallout.GetComponent<GUITexture>();
-							Color color = component.color;
+							GUITexture gt = this.ButtonCallout.GetComponent<GUITexture>();
+							Color color = gt.color;
 							color.a = 0f;
-							component.color = color;
+							gt.color = color;
 						}
 						if(this.ButtonCallout != null)
 						{
 							if(instantiatedLight == null)
 							{
-								GUITexture component2 = this.ButtonCallout.GetComponent<GUITexture>();
-								component2.color = base.ChangeColor(component2.color, new Color(1f, 1f, 1f, 1f), 1f);
+								GUITexture gt = this.ButtonCallout.GetComponent<GUITexture>();
+								gt.color = ChangeColor(gt.color, new Color(1f, 1f, 1f, 1f), 1f);
 							}
 							if(instantiatedLight != null)
 							{
-								GUITexture component3 = this.ButtonCallout.GetComponent<GUITexture>();
-								component3.color = base.ChangeColor(component3.color, new Color(1f, 1f, 1f, 0f), 1f);
+								GUITexture gt = this.ButtonCallout.GetComponent<GUITexture>();
+								gt.color = ChangeColor(gt.color, new Color(1f, 1f, 1f, 0f), 1f);
 							}
 						}
 						if(instantiatedLight == null)
 						{
 							player.GetComponent<SpawnLightball>().scriptedLightball = true;
-							player.GetComponent<SpawnLightball>().SetFromScripted(base.gameObject, "bucket");
+							player.GetComponent<SpawnLightball>().SetFromScripted(gameObject, "bucket");
 						}
 						if(renderer)
 						{
-							Color color2 = renderer.material.color;
-							if(color2.b > 0f)
+							Color color = renderer.material.color;
+							if(color.b > 0f)
 							{
-								color2.b -= Time.deltaTime * 2f;
+								color.b -= Time.deltaTime * 2f;
 							}
-							if(color2.g > 0f)
+							if(color.g > 0f)
 							{
-								color2.g -= Time.deltaTime * 2f;
+								color.g -= Time.deltaTime * 2f;
 							}
-							if(color2.r < 1f)
+							if(color.r < 1f)
 							{
-								color2.r += Time.deltaTime * 2f;
+								color.r += Time.deltaTime * 2f;
 							}
-							renderer.material.color = color2;
+							renderer.material.color = color;
 						}
 					}
 					else if(toPlayer.magnitude > 2f)
 					{
 						if(this.ButtonCallout != null)
 						{
-							GUITexture component4 = this.ButtonCallout.GetComponent<GUITexture>();
-							component4.color = base.ChangeColor(component4.color, new Color(1f, 1f, 1f, 0f), 1f);
-							if(component4.color.a <= 0f)
+							GUITexture gt = this.ButtonCallout.GetComponent<GUITexture>();
+							gt.color = ChangeColor(gt.color, new Color(1f, 1f, 1f, 0f), 1f);
+							if(gt.color.a <= 0f)
 							{
-								UnityEngine.Object.Destroy(this.ButtonCallout);
+								Destroy(this.ButtonCallout);
 							}
 						}
 						if(instantiatedLight == null && renderer)
 						{
-							Color color3 = renderer.material.color;
-							if(color3.b > colorPreset.b)
+							Color color = renderer.material.color;
+							if(color.b > colorPreset.b)
 							{
-								color3.b -= Time.deltaTime * 2f;
+								color.b -= Time.deltaTime * 2f;
 							}
-							else if(color3.b < colorPreset.b)
+							else if(color.b < colorPreset.b)
 							{
-								color3.b += Time.deltaTime * 2f;
+								color.b += Time.deltaTime * 2f;
 							}
-							if(color3.g > colorPreset.g)
+							if(color.g > colorPreset.g)
 							{
-								color3.g -= Time.deltaTime * 2f;
+								color.g -= Time.deltaTime * 2f;
 							}
-							else if(color3.g < colorPreset.g)
+							else if(color.g < colorPreset.g)
 							{
-								color3.g += Time.deltaTime * 2f;
+								color.g += Time.deltaTime * 2f;
 							}
-							if(color3.r > colorPreset.r)
+							if(color.r > colorPreset.r)
 							{
-								color3.r -= Time.deltaTime * 2f;
+								color.r -= Time.deltaTime * 2f;
 							}
-							else if(color3.r < colorPreset.r)
+							else if(color.r < colorPreset.r)
 							{
-								color3.r += Time.deltaTime * 2f;
+								color.r += Time.deltaTime * 2f;
 							}
-							renderer.material.color = color3;
+							renderer.material.color = color;
 						}
 					}
 				}
@@ -360,14 +360,14 @@ public class Bucket : Base
 				{
 					// The distance is measured before this frame's move, so the ball is destroyed
 					// one frame after it is already within 0.2 units.
-					Vector3 vector6 = instantiatedTeleport.transform.position - startingPos;
+					Vector3 toStart = instantiatedTeleport.transform.position - startingPos;
 					// Lerp by deltaTime*5 closes a fixed fraction of the gap each frame, so the
 					// ball slows as it nears; at 60 fps about 8% of the remaining distance per
 					// frame.
 					instantiatedTeleport.transform.position = Vector3.Lerp(instantiatedTeleport.transform.position, startingPos, Time.deltaTime * 5f);
-					if(vector6.magnitude < 0.2f)
+					if(toStart.magnitude < 0.2f)
 					{
-						UnityEngine.Object.Destroy(instantiatedTeleport);
+						Destroy(instantiatedTeleport);
 						withRenderer.renderer.enabled = true;
 						collider.enabled = true;
 						ThisActive = true;

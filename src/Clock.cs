@@ -19,8 +19,8 @@ public class Clock : MonoBehaviour
 		DateTime now = DateTime.Now;
 		// Hand angles are negative so the hands turn clockwise about Z: 15:00 gives -450 degrees,
 		// the same as -90, and hands jump once per unit with no sweep.
-		hours.localRotation = Quaternion.Euler(0f, 0f, (float)now.Hour * -30f);
-		minutes.localRotation = Quaternion.Euler(0f, 0f, (float)now.Minute * -6f);
-		seconds.localRotation = Quaternion.Euler(0f, 0f, (float)now.Second * -6f);
+		hours.localRotation = Quaternion.Euler(0f, 0f, now.Hour * -hoursToDegrees);
+		minutes.localRotation = Quaternion.Euler(0f, 0f, now.Minute * -minutesToDegrees);
+		seconds.localRotation = Quaternion.Euler(0f, 0f, now.Second * -secondsToDegrees);
 	}
 }

@@ -16,9 +16,9 @@ public class Door : MonoBehaviour
 	private void Start()
 	{
 		// Every door is renamed "Door", presumably so other code can find it by name.
-		if(base.name != "Door")
+		if(name != "Door")
 		{
-			base.name = "Door";
+			name = "Door";
 		}
 		// A Reversed door starts in its opened pose and closes when triggered.
 		if(Reversed)
