@@ -156,8 +156,8 @@ public class Game_Controller : ScreenManager {
 			accum += Time.timeScale / Time.deltaTime;
 			
 			if (frameTime <= 0f) {
-				float tmpFloat = accum / frames;
-				fpsThis = tmpFloat.ToString ("F2");
+				float fps = accum / frames;
+				fpsThis = fps.ToString ("F2");
 				
 				accum = 0f;
 				frames = 0;
@@ -167,11 +167,11 @@ public class Game_Controller : ScreenManager {
 				// Below 50 fps counts toward lowering quality and above 59 toward raising it;
 				// anything between resets the count.
 				// A slow window after fast ones, or a fast one after slow, starts the count again.
-				if ((tmpFloat > 59f) != fastWindows) {
+				if ((fps > 59f) != fastWindows) {
 					changeTime = 0;
 				}
-				fastWindows = tmpFloat > 59f;
-				if (tmpFloat < 50f) {
+				fastWindows = fps > 59f;
+				if (fps < 50f) {
 					if (changeTime < 2) {
 						changeTime++;
 					}
@@ -180,7 +180,7 @@ public class Game_Controller : ScreenManager {
 						changeTime = 0;
 					}
 				}
-				else if (tmpFloat > 59f) {
+				else if (fps > 59f) {
 					if (changeTime < 2) {
 						changeTime++;
 					}
@@ -751,33 +751,33 @@ public class Game_Controller : ScreenManager {
 					}
 				}
 				
-				float startXx = 0 + sWidth / 2.75f;
-				float startYy = 0 + sHeight / 4;
-				float widthh = sWidth * 0.625f / 2.5f;
-				float heightt = sHeight * 0.1433f / 2.5f;
+				float completeX = 0 + sWidth / 2.75f;
+				float completeY = 0 + sHeight / 4;
+				float completeWidth = sWidth * 0.625f / 2.5f;
+				float completeHeight = sHeight * 0.1433f / 2.5f;
 				
-				Rect completeWord = new Rect(startXx, startYy, widthh, heightt);
+				Rect completeWord = new Rect(completeX, completeY, completeWidth, completeHeight);
 				
 				GUI.DrawTexture(completeWord, Complete, ScaleMode.ScaleToFit, true, 0);
 				
-				float startXxx = 0 + (sWidth / 2.775f);
-				float startYyy = sHeight * 0.8f - sHeight / 32;
-				float widthhh = sWidth * 0.0225f * 2;
-				float heighttt = sHeight * 0.0525f;
+				float shardX = 0 + (sWidth / 2.775f);
+				float shardY = sHeight * 0.8f - sHeight / 32;
+				float shardWidth = sWidth * 0.0225f * 2;
+				float shardHeight = sHeight * 0.0525f;
 				
-				Rect shard = new Rect(startXxx, startYyy, widthhh, heighttt);
+				Rect shard = new Rect(shardX, shardY, shardWidth, shardHeight);
 				
 				GUI.DrawTexture(shard, shardImage, ScaleMode.ScaleToFit, true, 0);
 				
 				Medal = getTexture(medalType);
 				
 				if (Medal != null) {
-					float startXxxx = sWidth - (sWidth / 2.25f);
-					float startYyyy = sHeight - (sHeight / 2.5f);
-					float widthhhh = sWidth / 6;
-					float heighttttt = sHeight / 6;
+					float medalX = sWidth - (sWidth / 2.25f);
+					float medalY = sHeight - (sHeight / 2.5f);
+					float medalWidth = sWidth / 6;
+					float medalHeight = sHeight / 6;
 					
-					Rect newMedalRect = new Rect(startXxxx, startYyyy, widthhhh, heighttttt);
+					Rect newMedalRect = new Rect(medalX, medalY, medalWidth, medalHeight);
 					
 					// The medal rect starts full screen and closes on its final spot by 6% of the
 					// gap each frame.
