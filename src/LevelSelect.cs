@@ -325,7 +325,7 @@ public class LevelSelect : MonoBehaviour {
 				float x = Screen.width/6 + (l * (Screen.width/7));
 				// The y value simplifies to height/2 - 7.5 * (height/60) plus a quarter of the
 				// height per row. The integer divisions make it truncate on small screens.
-				float y = Screen.height/2 - (15 * (Screen.height/30/2)) + (float)(j) * (Screen.height/4f);
+				float y = Screen.height/2 - (15 * (Screen.height/30/2)) + j * (Screen.height/4f);
 				float sizeX = Screen.width/8;
 				float sizeY = Screen.height/4.5f;
 				
@@ -415,7 +415,7 @@ public class LevelSelect : MonoBehaviour {
 				}
 				
 				float x = Screen.width/6 + (l * (Screen.width/7));
-				float y = Screen.height/2 - (15 * (Screen.height/30/2)) + (float)(j) * (Screen.height/4f);
+				float y = Screen.height/2 - (15 * (Screen.height/30/2)) + j * (Screen.height/4f);
 				float sizeX = Screen.width/8;
 				float sizeY = Screen.height/4.5f;
 				

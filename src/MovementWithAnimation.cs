@@ -708,7 +708,7 @@ public class MovementWithAnimation : Base {
 					else if (onSlope) {
 						//Slide Particle
 						if (instantiatedSlideParticle == null) {
-							instantiatedSlideParticle = (GameObject)Instantiate((GameObject)Resources.Load("SlideParticle"), _transform.position, new Quaternion (0f, 0f, 0f, 0f));
+							instantiatedSlideParticle = (GameObject)Instantiate(Resources.Load("SlideParticle"), _transform.position, new Quaternion (0f, 0f, 0f, 0f));
 						}
 
 						if (instantiatedSlideParticle != null) {

@@ -250,7 +250,7 @@ public class Options : MonoBehaviour {
 				i++;
 			}
 		}
-		GUI.color = new Color(1,1,1,0+((float)fadeElapsed2/(float)fadeTime2));
+		GUI.color = new Color(1,1,1,0+(fadeElapsed2/fadeTime2));
 		// The oversized rect lets the overlay cover any resolution.
 		GUI.DrawTexture(new Rect(0,0,20000f,20000f),block,ScaleMode.ScaleToFit);
 		GUI.Box(new Rect(0,0,width,height)," ");

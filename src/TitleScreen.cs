@@ -348,8 +348,8 @@ public class TitleScreen : MonoBehaviour {
 		float height = Screen.height;
 		Rect screenRect = new Rect(0,0,width,height);
 		if (!quiting) {
-		GUI.color = Color.white;}else{GUI.color = new Color(1,1,1,(1-((float)fadeElapsed/(float)fadeTime)));}
-		GUI.color = new Color(1,1,1,(1-((float)fadeElapsed/(float)fadeTime)));
+		GUI.color = Color.white;}else{GUI.color = new Color(1,1,1,(1-(fadeElapsed/fadeTime)));}
+		GUI.color = new Color(1,1,1,(1-(fadeElapsed/fadeTime)));
 		int i = 0;
 		for (int f = 0; f < loadLevel.Length; f++) {
 			// At 1080 high the rows sit at y ≈ 227, 407, 587 and 767.
@@ -378,7 +378,7 @@ public class TitleScreen : MonoBehaviour {
 				// offsetX.
 				float x = 0f + selectedoffsetX + popSize; 
 				Rect up = new Rect(x,y,newWidth,newHeight);
-				GUI.color = new Color(1,1,1,(1-((float)fadeElapsed/(float)fadeTime)));
+				GUI.color = new Color(1,1,1,(1-(fadeElapsed/fadeTime)));
 				// imageAspect 0 keeps the texture's own aspect inside the rect.
 				GUI.DrawTexture(up,upImages[i],ScaleMode.ScaleToFit,true,0);
 			}
@@ -402,14 +402,14 @@ public class TitleScreen : MonoBehaviour {
 				}
 				float x = 0f + offsetX + popSize; 
 				Rect over = new Rect(x,y,newWidth,newHeight);
-				GUI.color = new Color(1,1,1,(1-((float)fadeElapsed/(float)fadeTime)));
+				GUI.color = new Color(1,1,1,(1-(fadeElapsed/fadeTime)));
 				GUI.DrawTexture(over,overImages[i],ScaleMode.ScaleToFit,true,0);
 			}
 			i++;
 		}
 		// Same overlay as Options: opaque at start, clear after the fade-in, and opaque again
 		// before the screen changes.
-		GUI.color = new Color(1,1,1,0+((float)fadeElapsed2/(float)fadeTime2));
+		GUI.color = new Color(1,1,1,0+(fadeElapsed2/fadeTime2));
 		GUI.DrawTexture(new Rect(0,0,20000f,20000f),block,ScaleMode.ScaleToFit);
 	}
 }
