@@ -45,10 +45,9 @@ public class Camera_Node : Base {
 		player = GameObject.FindWithTag("Player");
 
 		//Adjusting the level based off the players start position
-		Vector3 tempVec = new Vector3(transform.position.x, transform.position.y, player.transform.position.z);
 		// Moves the node onto the player's Z plane so node-to-node distances and camera depth are
 		// measured in the player's plane.
-		transform.position = tempVec;
+		transform.position = new Vector3(transform.position.x, transform.position.y, player.transform.position.z);
 
 		//Get the connect node and set the previous to this node
 		if (nextNode != null) {

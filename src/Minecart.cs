@@ -299,9 +299,9 @@ public class Minecart : Base {
 				}if(instantiatedTeleport != null){ //if we have a teleport ball then lets animate it so it lerps towards the original position.
 					// The distance is taken before the lerp. Each frame covers deltaTime*5 of what
 					// remains, about 8% at 60 fps, so the ball eases in and 0.2 counts as arrived.
-					Vector3 magnitude = instantiatedTeleport.transform.position - StartingPos;
+					Vector3 toStart = instantiatedTeleport.transform.position - StartingPos;
 					instantiatedTeleport.transform.position = Vector3.Lerp(instantiatedTeleport.transform.position, StartingPos, Time.deltaTime * 5);
-					if(magnitude.magnitude < 0.2f){ //if it has made it, we can reset the object and prepare for the minecart to be triggered again
+					if(toStart.magnitude < 0.2f){ //if it has made it, we can reset the object and prepare for the minecart to be triggered again
 						Destroy(instantiatedTeleport);
 						collider.enabled = true;
 						

@@ -213,7 +213,6 @@ bool LerpThis;
 	{
 	if (dir == "grow")
 	{
-	Vector3 t = target;
 	// Each axis grows 3 units per second and is clamped to 0.65. From 0.1 that takes about 0.18 s.
 	if (transform.localScale != target)
 	{
@@ -222,7 +221,7 @@ bool LerpThis;
 	{
 	current.x = Mathf.Min(current.x + Time.deltaTime * 3.0f, target.x);
 	}
-	else if (current.x >= t.x)
+	else if (current.x >= target.x)
 	{
 	current.x = target.x;
 	}
@@ -249,7 +248,6 @@ bool LerpThis;
 	}
 	else if (dir == "shrink")
 	{
-	Vector3 v = new Vector3(0.1f, 0.1f, 0.1f);
 	if (transform.localScale != target)
 	{
 	Vector3 current = transform.localScale;
@@ -269,7 +267,7 @@ bool LerpThis;
 	}
 	else if (current.x <= target.y)
 	{
-	current.y = v.y;
+	current.y = 0.1f;
 	}
 	
 	if (current.z > target.z)

@@ -9,7 +9,7 @@ public class Respawn : MonoBehaviour {
 	private Vector3 spawnPoint;
 	private GameObject instantiatedTeleport;
 	private bool respawning = false;
-	private float i = 0;
+	private float hoverElapsed = 0;
 	public float HoverTime;
 
 	private float destroyCountDown = 0;
@@ -38,7 +38,7 @@ public class Respawn : MonoBehaviour {
 
 		if(respawning == true){
 			if(instantiatedTeleport == null){
-				i = 0;
+				hoverElapsed = 0;
 				// The ball appears one unit above the player's position at the moment respawning
 				// starts, before the player is moved back to the spawn point.
 				instantiatedTeleport = (GameObject)Instantiate(Resources.Load("TeleportBall2"), new Vector3(transform.position.x, transform.position.y+1, transform.position.z), transform.rotation);
@@ -62,10 +62,10 @@ public class Respawn : MonoBehaviour {
 
 				// For the first HoverTime seconds the ball drifts up toward 1.5 units above its
 				// current height, then it is pulled toward the spawn point six times as fast.
-				if(i < HoverTime){
+				if(hoverElapsed < HoverTime){
 					teleport.position = Vector3.Lerp (teleport.position, finalheight, Time.deltaTime);	
-					i+= Time.deltaTime;
-				} else if(i >=HoverTime){
+					hoverElapsed+= Time.deltaTime;
+				} else if(hoverElapsed >=HoverTime){
 					teleport.position = Vector3.Lerp (teleport.position, spawnPoint, Time.deltaTime*6);	
 				}
 

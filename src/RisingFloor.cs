@@ -43,8 +43,8 @@ private Vector3 startingPos;
 				player = GameObject.FindWithTag("Player");
 			// The gap is measured on Y only, so horizontal distance from the player never changes
 			// the speed.
-			Vector3 testing = player.transform.position - _transform.position;
-		float positionYDiffAbs = Mathf.Abs(testing.y);
+			Vector3 toPlayer = player.transform.position - _transform.position;
+		float positionYDiffAbs = Mathf.Abs(toPlayer.y);
 				// More than 15 units apart speeds up, under 5 slows down, and between them eases
 				// back toward the base speed.
 				if (positionYDiffAbs > 15)
@@ -98,10 +98,10 @@ private Vector3 startingPos;
 		
 		if (reset)
 		{
-			Vector3 testing = startingPos - _transform.position;
+			Vector3 toStart = startingPos - _transform.position;
 			// Lerp with deltaTime only approaches startingPos, so within 0.2 units the floor snaps
 			// there. The next branch then clears Activated.
-			if (testing.magnitude < 0.2f)
+			if (toStart.magnitude < 0.2f)
 			{
 				_transform.position = startingPos;
 				reset = false;

@@ -6,13 +6,13 @@ using UnityEngine;
 public class SawTrigger : MonoBehaviour {
 public GameObject triggerThis;
 GameObject player;
-SpawnLightball script;
-MovementWithAnimation script2;
+SpawnLightball lightballScript;
+MovementWithAnimation movement;
   void Start()
 	{
 		player = GameObject.FindWithTag("Player");
-		script = player.GetComponent<SpawnLightball>();
-		script2 = player.GetComponent<MovementWithAnimation>();
+		lightballScript = player.GetComponent<SpawnLightball>();
+		movement = player.GetComponent<MovementWithAnimation>();
 	}
   void OnTriggerEnter(Collider hit)
 	{
@@ -20,7 +20,7 @@ MovementWithAnimation script2;
 		{
 			// This fires unless both flags say respawning. A sawblade is only held back when both
 			// player scripts agree a respawn is under way.
-			if (script.respawning == false || script2.respawn == false)
+			if (lightballScript.respawning == false || movement.respawn == false)
 			{
 			// Both the player and a Teleport-tagged object can set off the blade.
 			triggerThis.GetComponent<SawbladeMovingDown>().Trigger();

@@ -10,9 +10,9 @@ public class ScriptedEndTrigger : MonoBehaviour {
 		// Only objects tagged Shadow end it. The flag is set on the SpawnLightball of the
 		// Player-tagged object.
 		if(other.gameObject.tag == "Shadow"){
-			GameObject hasPlayer = GameObject.FindWithTag("Player");
-			SpawnLightball hasWhite = hasPlayer.GetComponent<SpawnLightball>(); //firstly get the spawn lightball script from the player
-			hasWhite.endScriptedOnThis = true; //and set it to stop the lightball from the player.
+			GameObject player = GameObject.FindWithTag("Player");
+			SpawnLightball lightballScript = player.GetComponent<SpawnLightball>(); //firstly get the spawn lightball script from the player
+			lightballScript.endScriptedOnThis = true; //and set it to stop the lightball from the player.
 		}
 	}
 }

@@ -227,79 +227,79 @@ public class SpawnLightball : Base {
 				
 				Ray downRay = new Ray(new Vector3(instantiatedDouble.transform.position.x, instantiatedDouble.transform.position.y + 1.00f, instantiatedDouble.transform.position.z), -Vector3.up);
 				Ray leftRay = new Ray(new Vector3(instantiatedDouble.transform.position.x + 0.5f, instantiatedDouble.transform.position.y, instantiatedDouble.transform.position.z), -Vector3.right);
-				RaycastHit upHitt, rightHitt, downHitt, leftHitt;
+				RaycastHit upRayHit, rightRayHit, downRayHit, leftRayHit;
 				// A hit counts only on a solid, non-trigger collider that is not the player, an
 				// orb, a pickup, an enemy or an object named "Minecart". A hit on any of those
 				// leaves upHit unchanged from the previous frame.
-				if (Physics.Raycast(upRay,out upHitt,1.7f)){
-					if (upHitt.collider.gameObject.tag != "Player" && upHitt.collider.gameObject.tag != "Lightball" && upHitt.collider.gameObject.tag != "Pickup" && upHitt.collider.gameObject.tag != "Enemy"
-					   && upHitt.collider.gameObject.name != "Minecart" && !upHitt.collider.isTrigger){
+				if (Physics.Raycast(upRay,out upRayHit,1.7f)){
+					if (upRayHit.collider.gameObject.tag != "Player" && upRayHit.collider.gameObject.tag != "Lightball" && upRayHit.collider.gameObject.tag != "Pickup" && upRayHit.collider.gameObject.tag != "Enemy"
+					   && upRayHit.collider.gameObject.name != "Minecart" && !upRayHit.collider.isTrigger){
 						if (Debug.isDebugBuild){
 							Debug.DrawRay(downRay.origin, downRay.direction, Color.red);
 						}
 						if (scriptedType != "minecart"){
 							// A particle is spawned at the hit point on every frame the probe
 							// keeps hitting, except in minecart mode.
-							instantiatedUpParticle = Instantiate (Resources.Load("WallUpParticle"), upHitt.point, new Quaternion(0, 0, 0, 0)) as GameObject;
+							instantiatedUpParticle = Instantiate (Resources.Load("WallUpParticle"), upRayHit.point, new Quaternion(0, 0, 0, 0)) as GameObject;
 						}
 						upHit = true;
 					}
 				}
-				else if (!Physics.Raycast(upRay,out upHitt,1.7f)){
+				else if (!Physics.Raycast(upRay,out upRayHit,1.7f)){
 					if (Debug.isDebugBuild){
 						Debug.DrawRay(downRay.origin, downRay.direction, Color.yellow);
 					}
 					upHit = false;
 				}
-				if (Physics.Raycast(rightRay,out rightHitt,0.7f)){
-					if (rightHitt.collider.gameObject.tag != "Player" && rightHitt.collider.gameObject.tag != "Lightball" && rightHitt.collider.gameObject.tag != "Pickup" && rightHitt.collider.gameObject.tag != "Enemy"
-					    && rightHitt.collider.gameObject.name != "Minecart" && !rightHitt.collider.isTrigger){
+				if (Physics.Raycast(rightRay,out rightRayHit,0.7f)){
+					if (rightRayHit.collider.gameObject.tag != "Player" && rightRayHit.collider.gameObject.tag != "Lightball" && rightRayHit.collider.gameObject.tag != "Pickup" && rightRayHit.collider.gameObject.tag != "Enemy"
+					    && rightRayHit.collider.gameObject.name != "Minecart" && !rightRayHit.collider.isTrigger){
 						if (Debug.isDebugBuild){
 							Debug.DrawRay(leftRay.origin, leftRay.direction/2, Color.red);
 						}
 						if (scriptedType != "minecart"){
-							instantiatedRightParticle = Instantiate (Resources.Load("WallRightParticle"), rightHitt.point, new Quaternion(0, 0, 0, 0)) as GameObject;
+							instantiatedRightParticle = Instantiate (Resources.Load("WallRightParticle"), rightRayHit.point, new Quaternion(0, 0, 0, 0)) as GameObject;
 						}
 						rightHit = true;
 					}
 				}
-				else if (!Physics.Raycast(rightRay,out rightHitt,0.7f)){
+				else if (!Physics.Raycast(rightRay,out rightRayHit,0.7f)){
 					if (Debug.isDebugBuild){
 						Debug.DrawRay(leftRay.origin, leftRay.direction/2, Color.yellow);
 					}
 					rightHit = false;
 				}
-				if (Physics.Raycast(downRay,out downHitt,1.9f)){
-					if (downHitt.collider.gameObject.tag != "Player" && downHitt.collider.gameObject.tag != "Lightball" && downHitt.collider.gameObject.tag != "Pickup" && downHitt.collider.gameObject.tag != "Enemy"
-					    && downHitt.collider.gameObject.name != "Minecart" && !downHitt.collider.isTrigger){
+				if (Physics.Raycast(downRay,out downRayHit,1.9f)){
+					if (downRayHit.collider.gameObject.tag != "Player" && downRayHit.collider.gameObject.tag != "Lightball" && downRayHit.collider.gameObject.tag != "Pickup" && downRayHit.collider.gameObject.tag != "Enemy"
+					    && downRayHit.collider.gameObject.name != "Minecart" && !downRayHit.collider.isTrigger){
 						if (Debug.isDebugBuild){
 							Debug.DrawRay(upRay.origin, upRay.direction, Color.red);
 						}
 						if (scriptedType != "minecart"){
-							instantiatedDownParticle = Instantiate (Resources.Load("WallDownParticle"), downHitt.point, new Quaternion(0, 0, 0, 0)) as GameObject;
+							instantiatedDownParticle = Instantiate (Resources.Load("WallDownParticle"), downRayHit.point, new Quaternion(0, 0, 0, 0)) as GameObject;
 						}
 						downHit = true;
 					}
 				}
-				else if (!Physics.Raycast(downRay,out downHitt,1.9f)){
+				else if (!Physics.Raycast(downRay,out downRayHit,1.9f)){
 					if (Debug.isDebugBuild){
 						Debug.DrawRay(upRay.origin, upRay.direction, Color.yellow);
 					}
 					downHit = false;
 				}
-				if (Physics.Raycast(leftRay,out leftHitt,0.7f)){
-					if (leftHitt.collider.gameObject.tag != "Player" && leftHitt.collider.gameObject.tag != "Lightball" && leftHitt.collider.gameObject.tag != "Pickup" && leftHitt.collider.gameObject.tag != "Enemy"
-					    && leftHitt.collider.gameObject.name != "Minecart" && !leftHitt.collider.isTrigger){
+				if (Physics.Raycast(leftRay,out leftRayHit,0.7f)){
+					if (leftRayHit.collider.gameObject.tag != "Player" && leftRayHit.collider.gameObject.tag != "Lightball" && leftRayHit.collider.gameObject.tag != "Pickup" && leftRayHit.collider.gameObject.tag != "Enemy"
+					    && leftRayHit.collider.gameObject.name != "Minecart" && !leftRayHit.collider.isTrigger){
 						if (Debug.isDebugBuild){
 							Debug.DrawRay(rightRay.origin, rightRay.direction/2, Color.red);
 						}
 						if (scriptedType != "minecart"){
-							instantiatedLeftParticle = Instantiate (Resources.Load("WallLeftParticle"), leftHitt.point, new Quaternion(0, 0, 0, 0)) as GameObject;
+							instantiatedLeftParticle = Instantiate (Resources.Load("WallLeftParticle"), leftRayHit.point, new Quaternion(0, 0, 0, 0)) as GameObject;
 						}
 						leftHit = true;
 					}
 				}
-				else if (!Physics.Raycast(leftRay,out leftHitt,0.7f)){
+				else if (!Physics.Raycast(leftRay,out leftRayHit,0.7f)){
 					if (Debug.isDebugBuild){
 						Debug.DrawRay(rightRay.origin, rightRay.direction/2, Color.yellow);
 					}
@@ -622,13 +622,11 @@ public class SpawnLightball : Base {
 						// at 1. Distance 2 gives 2*5 = 10 per second, distance 4 gives 4*3 = 12,
 						// and distance 6.5 or more gives distance*1. Short and mid-range hops
 						// finish in a similar time.
-						float newDist = 0 - distanceToShadow.magnitude;
-						float absValue = Mathf.Abs(newDist);
-						float moveThing = (7 - absValue);
-						if (moveThing <= 1){
-							moveThing = 1;
+						float speedFactor = 7 - distanceToShadow.magnitude;
+						if (speedFactor <= 1){
+							speedFactor = 1;
 						}
-						instantiatedTeleport.transform.position = Vector3.Lerp(instantiatedTeleport.transform.position, instantiatedDouble.transform.position, distanceToShadow.magnitude * Time.deltaTime * moveThing);
+						instantiatedTeleport.transform.position = Vector3.Lerp(instantiatedTeleport.transform.position, instantiatedDouble.transform.position, distanceToShadow.magnitude * Time.deltaTime * speedFactor);
 						// Arrival within 1 unit shows the player again, starts the full
 						// respawnDelay cooldown, and drops the player 1 below the shadow.
 						if (instantiatedTeleport.transform.position == instantiatedDouble.transform.position || dif.magnitude < 1){
