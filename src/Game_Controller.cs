@@ -162,7 +162,7 @@ public class Game_Controller : ScreenManager {
 				accum = 0f;
 				frames = 0;
 				// The first window is 1 s long to skip startup frames; later windows are 0.5 s.
-				frameTime = 0.5f;
+				frameTime = interval;
 				
 				// Below 50 fps counts toward lowering quality and above 59 toward raising it;
 				// anything between resets the count.

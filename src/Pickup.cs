@@ -57,7 +57,7 @@ bool LerpThis;
 	if (smr != null && checkVisibility.Visible && thisactive == true)
 	{
 		//if the cow has been spawned, gradually increase its size until it's visible
-		if (transform.localScale.x < 0.65f)
+		if (transform.localScale.x < target.x)
 		{
 		changeSize("grow");
 		}
